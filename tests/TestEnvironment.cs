@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DorreRen.Tests
 {
     /// <summary>
@@ -16,6 +18,25 @@ namespace DorreRen.Tests
             string dir = Path.Combine(Path.GetTempPath(), "dorreren-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>
+        /// The sample database shipped with the program.
+        /// </summary>
+        public static string SamplePath
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.nsf"); }
+        }
+
+        /// <summary>
+        /// The main window with the sample database added, its store in a new APPDATA folder.
+        /// </summary>
+        public static MainForm OpenSample()
+        {
+            Environment.SetEnvironmentVariable("APPDATA", NewFolder());
+            var form = new MainForm();
+            form.AddFiles(new[] { SamplePath });
+            return form;
         }
 
         /// <summary>
