@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Xunit;
+
+namespace DorreRen.Tests
+{
+    /// <summary>
+    /// The CN/SMTP map dialog: the scan of the databases, the CSV download and upload.
+    /// </summary>
+    public class SMTPConfigrationTests
+    {
+        static SMTPConfigration OpenDialog(MainForm main)
+        {
+            var dialog = new SMTPConfigration { sourceFileListData = main.sourceFileListData, sqldata = main.sqldata };
+            dialog.nscnList = main.sqldata.GetSTMPCNList();
+            return dialog;
+        }
+
+        static void Upload(SMTPConfigration dialog, string csv)
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder(), "map.csv");
+            File.WriteAllText(path, csv);
+            typeof(SMTPConfigration).GetField("csvPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, path);
+            dialog.LoadDataUploading(null, null);
+        }
+
+        [Fact]
+        public void ScanStoresEachCNOnceAndUploadMapsThem()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            using (var dialog = OpenDialog(main))
+            {
+                dialog.LoadData(null, null);
+                dialog.LoadData(null, null);
+                Assert.Equal(new[] { "CN=Ann Lee/O=Acme", "CN=Bob Smith/O=Acme" }, main.sqldata.GetSTMPCNList().Select(r => r.cn_address).OrderBy(c => c));
+                Assert.Equal(2, dialog.nscnList.Count);
+
+                Upload(dialog, "\"cn_address\",\"smtp_address\"\n\"CN=Bob Smith/O=Acme\",\"bob@acme.test\"\n\"CN=Nobody/O=Acme\",\"x@acme.test\"\n");
+                var rows = main.sqldata.GetSTMPCNList();
+                Assert.Equal(2, rows.Count);
+                Assert.Equal("bob@acme.test", rows.Single(r => r.cn_address == "CN=Bob Smith/O=Acme").smtp_address);
+                Assert.Equal("", rows.Single(r => r.cn_address == "CN=Ann Lee/O=Acme").smtp_address);
+
+                // the columns are found by their header names, in any order
+                Upload(dialog, "\"smtp_address\",\"cn_address\"\n\"ann@acme.test\",\"CN=Ann Lee/O=Acme\"\n");
+                Assert.Equal("ann@acme.test", main.sqldata.GetSTMPCNList().Single(r => r.cn_address == "CN=Ann Lee/O=Acme").smtp_address);
+                Assert.Equal(2, dialog.Controls.OfType<BrightIdeasSoftware.ObjectListView>().Single().GetItemCount());
+            }
+        }
+
+        [Fact]
+        public void DownloadedCsvReadsBackTheSameRows()
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder(), "cn_smtp_list.csv");
+            var rows = new List<NSSMTPCN>
+            {
+                new NSSMTPCN { cn_address = "CN=Lee, Ann/O=Acme", smtp_address = "ann@acme.test" },
+                new NSSMTPCN { cn_address = "CN=Bob \"B\" Smith/O=Acme", smtp_address = "" }
+            };
+            SMTPConfigration.ExportCsv(rows, path);
+
+            var read = new List<string[]>();
+            using (var reader = new CsvReader(path, Encoding.Default))
+            {
+                while (reader.ReadNextRecord())
+                {
+                    read.Add(reader.Fields.ToArray());
+                }
+            }
+            Assert.Equal(new[] { "cn_address", "smtp_address" }, read[0]);
+            Assert.Equal(new[] { "CN=Lee, Ann/O=Acme", "ann@acme.test" }, read[1]);
+            Assert.Equal(new[] { "CN=Bob \"B\" Smith/O=Acme", "" }, read[2]);
+            Assert.Equal(3, read.Count);
+        }
+    }
+}
