@@ -9,6 +9,7 @@ namespace DorreRen
     using Domino;
     using Aspose.Email.Mapi;
     using Aspose.Email;
+    using LumiSoft.Net.Mime;
 
     internal class NotesMailItems
     {
