@@ -2,6 +2,7 @@ using Aspose.Email;
 using Aspose.Email.Calendar;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
+using LumiSoft.Net.Mime;
 using BrightIdeasSoftware;
 using Domino;
 using SevenZip;
@@ -2739,8 +2740,8 @@ namespace DorreRen
 
                                                             // Windows also treats '/' as a separator, so a slash
                                                             // left in a folder name would create extra directory
-                                                            // levels.
-                                                            lastfolder = lastfolder.Replace("/", " ");
+                                                            // levels. Where '/' is the separator itself it stays.
+                                                            lastfolder = lastfolder.Replace("/", System.IO.Path.DirectorySeparatorChar == '/' ? "/" : " ");
                                                         }
                                                         int counter = 0;
                                                         Domino.NotesView n_View = CurrentSource.notesDatabase.GetView(fl.FullPath);
@@ -2959,7 +2960,7 @@ namespace DorreRen
                                                             lastfolder = lastfolder.Replace("\\\\", "");
                                                         }
 
-                                                        lastfolder = lastfolder.Replace("/", " ");
+                                                        lastfolder = lastfolder.Replace("/", System.IO.Path.DirectorySeparatorChar == '/' ? "/" : " ");
                                                         if (!System.IO.Directory.Exists(lastfolder))
                                                         {
                                                             System.IO.Directory.CreateDirectory(lastfolder);

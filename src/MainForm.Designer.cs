@@ -30,6 +30,7 @@ namespace DorreRen
         {
             this.panelButtons = new System.Windows.Forms.FlowLayoutPanel();
             this.buttonAddFiles = new System.Windows.Forms.Button();
+            this.buttonExport = new System.Windows.Forms.Button();
             this.treeView1 = new System.Windows.Forms.TreeView();
             this.panelButtons.SuspendLayout();
             this.SuspendLayout();
@@ -37,6 +38,7 @@ namespace DorreRen
             // panelButtons
             // 
             this.panelButtons.Controls.Add(this.buttonAddFiles);
+            this.panelButtons.Controls.Add(this.buttonExport);
             this.panelButtons.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelButtons.Name = "panelButtons";
             this.panelButtons.Size = new System.Drawing.Size(684, 36);
@@ -49,6 +51,14 @@ namespace DorreRen
             this.buttonAddFiles.TabIndex = 0;
             this.buttonAddFiles.Text = "Add file(s)";
             this.buttonAddFiles.Click += new System.EventHandler(this.buttonAddFiles_Click);
+            // 
+            // buttonExport
+            // 
+            this.buttonExport.AutoSize = true;
+            this.buttonExport.Name = "buttonExport";
+            this.buttonExport.TabIndex = 1;
+            this.buttonExport.Text = "Export";
+            this.buttonExport.Click += new System.EventHandler(this.buttonExport_Click);
             // 
             // treeView1
             // 
@@ -76,6 +86,7 @@ namespace DorreRen
 
         private System.Windows.Forms.FlowLayoutPanel panelButtons;
         private System.Windows.Forms.Button buttonAddFiles;
+        private System.Windows.Forms.Button buttonExport;
         internal System.Windows.Forms.TreeView treeView1;
     }
 }

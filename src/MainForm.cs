@@ -97,6 +97,19 @@ namespace DorreRen
             }
         }
 
+        private void buttonExport_Click(object sender, EventArgs e)
+        {
+            using (ExportData dialog = new ExportData())
+            {
+                dialog.treeView = treeView1;
+                dialog.sourceFileListData = sourceFileListData;
+                dialog.SoftwareAs = "Demo";
+                dialog.tempPath = tempPath;
+                dialog.sqldata = sqldata;
+                dialog.ShowDialog(this);
+            }
+        }
+
         private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)
         {
             foreach (TreeNode child in e.Node.Nodes)

@@ -54,6 +54,9 @@ namespace Aspose.Email.Mapi
             {
                 msg = new MsgKit.Email(sender, subject, false, false, false);
             }
+            // MsgKit keeps the message class internal and leaves a contact as IPM.Note
+            var messageClass = item is MapiContact ? MessageClass.IPM_Contact : item is MapiCalendar ? MessageClass.IPM_Appointment : item is MapiTask ? MessageClass.IPM_Task : MessageClass.IPM_Note;
+            typeof(MsgKit.Message).GetField("Class", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(msg, messageClass);
             using (msg)
             {
                 foreach (var recipient in message.Recipients)
@@ -83,7 +86,23 @@ namespace Aspose.Email.Mapi
                 {
                     msg.Attachments.Add(new MemoryStream(attachment.BinaryData ?? new byte[0]), string.IsNullOrEmpty(attachment.FileName) ? "attachment" : attachment.FileName, -1, false, "");
                 }
-                msg.Save(output);
+                // each kind has its own Save, which writes its own properties
+                if (msg is MsgKit.Contact contactWriter)
+                {
+                    contactWriter.Save(output);
+                }
+                else if (msg is MsgKit.Appointment appointmentWriter)
+                {
+                    appointmentWriter.Save(output);
+                }
+                else if (msg is MsgKit.Task taskWriter)
+                {
+                    taskWriter.Save(output);
+                }
+                else
+                {
+                    msg.Save(output);
+                }
             }
         }
 
@@ -107,7 +126,11 @@ namespace Aspose.Email.Mapi
                 PagerTelephoneNumber = contact.Telephones.PagerTelephoneNumber,
                 OfficeTelephoneNumber = contact.Telephones.BusinessTelephoneNumber
             };
-            c.CompanyMain.Name = contact.ProfessionalInfo.CompanyName;
+            c.CompanyMain = new MsgKit.ContactCompanyMain { Name = contact.ProfessionalInfo.CompanyName };
+            c.Business = new MsgKit.ContactBusiness();
+            c.Home = new MsgKit.ContactHome();
+            c.Other = new MsgKit.ContactOther();
+            c.Work = new MsgKit.ContactWork();
             if (contact.PersonalInfo.Children != null)
             {
                 c.ChildrensNames = contact.PersonalInfo.Children.ToList();
@@ -115,10 +138,11 @@ namespace Aspose.Email.Mapi
             c.Business.TelephoneNumber = contact.Telephones.BusinessTelephoneNumber;
             c.Business.FaxNumber = contact.ElectronicAddresses.BusinessFax.FaxNumber;
             c.Home.TelephoneNumber = contact.Telephones.HomeTelephoneNumber;
-            c.Home.TelephoneNumber2 = null;
             c.Home.FaxNumber = contact.ElectronicAddresses.HomeFax.FaxNumber;
             Fill(c.Home, contact.PhysicalAddresses.HomeAddress);
             Fill(c.Business, contact.PhysicalAddresses.WorkAddress);
+            Fill(c.Work, contact.PhysicalAddresses.WorkAddress);
+            c.Work.Address = contact.PhysicalAddresses.WorkAddress.Address;
             Fill(c.Other, contact.PhysicalAddresses.OtherAddress);
             c.Home.Address = contact.PhysicalAddresses.HomeAddress.Address;
             c.Business.Address = contact.PhysicalAddresses.WorkAddress.Address;
@@ -137,13 +161,16 @@ namespace Aspose.Email.Mapi
             return c;
         }
 
-        static void Fill(MsgKit.ContactOther target, MapiContactPhysicalAddress address)
+        static void Fill(MsgKit.ContactCommon target, MapiContactPhysicalAddress address)
         {
             target.Street = address.Street;
             target.City = address.City;
-            target.State = address.StateOrProvince;
             target.PostalCode = address.PostalCode;
             target.Country = address.Country;
+            if (target is MsgKit.ContactOther other)
+            {
+                other.State = address.StateOrProvince;
+            }
         }
 
         static MsgKit.Address Email(MapiContactElectronicAddress address)

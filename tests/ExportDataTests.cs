@@ -1,0 +1,160 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using MimeKit;
+using Xunit;
+
+namespace DorreRen.Tests
+{
+    /// <summary>
+    /// The export dialog's worker, run on the sample database in each mode.
+    /// </summary>
+    public class ExportDataTests
+    {
+        /// <summary>
+        /// Opens the dialog as the main window does, checks the folders, picks the mode and runs the worker;
+        /// returns the output folder of the sample store.
+        /// </summary>
+        internal static string Export(MainForm main, string mode, string[] folders, bool merge = false)
+        {
+            var source = main.sourceFileListData[0];
+            foreach (var folder in source.FolderList)
+            {
+                folder.TreeNode.Checked = folders.Contains(folder.FullPath);
+            }
+            string destination = TestEnvironment.NewFolder();
+            using (var dialog = new ExportData { treeView = main.treeView1, sourceFileListData = main.sourceFileListData, SoftwareAs = "Demo", tempPath = main.tempPath, sqldata = main.sqldata })
+            {
+                dialog.CreateControl();
+                typeof(Form).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { System.EventArgs.Empty });
+                Set(dialog, "destinationPath", destination);
+                Set(dialog, "export_mode", mode);
+                ((CheckBox)Get(dialog, "checkBoxMerge")).Checked = merge;
+                try
+                {
+                    typeof(ExportData).GetMethod("bw_DoWorkSaveMailbox", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, null });
+                }
+                catch (TargetInvocationException e) when (e.InnerException is System.ComponentModel.Win32Exception)
+                {
+                    // the last step opens the output folder; Mono can't open a folder through the shell
+                }
+            }
+            return Path.Combine(destination, "sample");
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        static object Get(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        static string[] Files(string folder)
+        {
+            return Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(f => f.Substring(folder.Length + 1)).OrderBy(f => f).ToArray();
+        }
+
+        [Fact]
+        public void EmlWritesAFilePerItem()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "eml", new[] { "($Inbox)", "($Contacts)", "Projects\\Alpha" });
+                Assert.Equal(new[] { "Contacts/000001.eml", "Contacts/000002.eml", "Inbox/000001.eml", "Inbox/000002.eml", "Inbox/000003.eml", "Projects/Alpha/000001.eml" }, Files(output));
+                Assert.Equal("Quarterly report", MimeMessage.Load(Path.Combine(output, "Inbox", "000001.eml")).Subject);
+            }
+        }
+    
+        [Fact]
+        public void EmlxAndHtmlSkipTypedItemsInHtml()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "emlx", new[] { "($Sent)" });
+                string emlx = File.ReadAllText(Path.Combine(output, "Sent", "000001.emlx"));
+                Assert.Contains("Subject: Re: Quarterly report", emlx);
+                Assert.EndsWith("</plist>\n", emlx);
+
+                output = Export(main, "html", new[] { "($Sent)", "($Contacts)", "($Calendar)", "($Tasks)" });
+                Assert.Equal(new[] { "Sent/000001.html" }, Files(output).Where(f => f.EndsWith(".html")));
+                Assert.Contains("Thanks Bob, looks good.", File.ReadAllText(Path.Combine(output, "Sent", "000001.html")));
+            }
+        }
+
+        [Fact]
+        public void MboxPerFolderAndMerged()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "mbox", new[] { "($Inbox)", "($Sent)" });
+                Assert.Equal(3, Count(Path.Combine(output, "Inbox", "Inbox.mbox")));
+                Assert.Equal(1, Count(Path.Combine(output, "Sent", "Sent.mbox")));
+
+                output = Export(main, "mbox", new[] { "($Inbox)", "($Sent)" }, merge: true);
+                Assert.Equal(4, Count(output + ".mbox"));
+            }
+        }
+
+        static int Count(string mbox)
+        {
+            using (var stream = File.OpenRead(mbox))
+            {
+                var parser = new MimeParser(stream, MimeFormat.Mbox);
+                int count = 0;
+                while (!parser.IsEndOfStream)
+                {
+                    parser.ParseMessage();
+                    count++;
+                }
+                return count;
+            }
+        }
+
+        [Fact]
+        public void DxlWritesADocumentPerFile()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "dxl", new[] { "($Inbox)" });
+                var files = Files(output);
+                Assert.Equal(3, files.Length);
+                Assert.Contains("Inbox/0A1B2C3D4E5F60718293A4B5C6D7E8F1 - 1.dxl", files);
+                Assert.Contains("<item name=\"Subject\"><text>Quarterly report</text></item>", File.ReadAllText(Path.Combine(output, files.First(f => f.Contains("0A1B")))));
+            }
+        }
+
+        [Fact]
+        public void PdfRendersTheMessage()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "pdf", new[] { "Projects\\Alpha" });
+                byte[] pdf = File.ReadAllBytes(Path.Combine(output, "Projects", "Alpha", "000001.pdf"));
+                Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
+                Assert.True(pdf.Length > 1000);
+            }
+        }
+
+        [Fact]
+        public void TheTrialExportsThirtyItemsAFolder()
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder(), "big.nsf");
+            File.WriteAllText(path, "<database title='big'><view name='($Inbox)'>" + string.Concat(Enumerable.Range(1, 35).Select(i =>
+                "<document form='Memo'><item name='From'><text>a@example.test</text></item><item name='Subject'><text>Mail " + i + "</text></item></document>")) + "</view></database>");
+            using (var main = TestEnvironment.OpenSample())
+            {
+                main.sourceFileListData.Clear();
+                main.treeView1.Nodes.Clear();
+                main.AddFiles(new[] { path });
+                string output = Path.Combine(Path.GetDirectoryName(Export(main, "eml", new[] { "($Inbox)" })), "big");
+                Assert.Equal(30, Files(output).Length);
+            }
+        }
+    }
+}
