@@ -1011,10 +1011,9 @@ namespace DorreRen
             MapiCalendar mapicalendar = new MapiCalendar();
             try
             {
-                if (!string.IsNullOrEmpty(icscontent))
-                {
-                    ics_calendar_mimecontent = icscontent;
-                }
+                // Set even when empty, so an appointment without ICS text does not carry the
+                // previous one's.
+                ics_calendar_mimecontent = icscontent;
             }
             catch { }
             if (appointmentInfoData != null)
@@ -1996,6 +1995,7 @@ namespace DorreRen
                                 {
                                     mailMessage.HtmlBody = bodyText_;
                                 }
+                                message_ = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage);
                             }
                             else
                             {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Aspose.Email.Mapi;
 using MimeKit;
 using Xunit;
 
@@ -154,6 +155,58 @@ namespace DorreRen.Tests
                 main.AddFiles(new[] { path });
                 string output = Path.Combine(Path.GetDirectoryName(Export(main, "eml", new[] { "($Inbox)" })), "big");
                 Assert.Equal(30, Files(output).Length);
+            }
+        }
+    
+        [Fact]
+        public void MsgKeepsTheMessageAndTheTaskFields()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "msg", new[] { "($Inbox)", "($Tasks)" });
+                var mail = MapiMessage.FromFile(Path.Combine(output, "Inbox", "000002.msg"));
+                Assert.Equal("IPM.Note", mail.MessageClass);
+                Assert.Equal("Minutes attached", mail.Subject);
+                Assert.Equal("carol@example.test", mail.SenderEmailAddress);
+                Assert.Equal("Ann Lee", mail.Recipients.Single().DisplayName);
+                Assert.Equal(MapiRecipientType.MAPI_TO, mail.Recipients.Single().RecipientType);
+                Assert.Contains("Please find the minutes attached.", mail.BodyHtml);
+                Assert.Equal(new System.DateTime(2024, 2, 2, 8, 15, 0, System.DateTimeKind.Utc), mail.DeliveryTime.ToUniversalTime());
+                Assert.Equal("minutes.txt", mail.Attachments.Single().FileName);
+                Assert.StartsWith("Minutes of the meeting", Encoding.UTF8.GetString(mail.Attachments.Single().BinaryData));
+                var cc = MapiMessage.FromFile(Path.Combine(output, "Inbox", "000001.msg")).Recipients.Single(r => r.RecipientType == MapiRecipientType.MAPI_CC);
+                Assert.Equal("dave@example.test", cc.EmailAddress);
+
+                var task = (MapiTask)MapiMessage.FromFile(Path.Combine(output, "Tasks", "000001.msg")).ToMapiMessageItem();
+                Assert.Equal("Prepare slides", task.Subject);
+                Assert.Equal(new System.DateTime(2024, 2, 5), task.StartDate.Date);
+                Assert.Equal(new System.DateTime(2024, 2, 9), task.DueDate.Date);
+            }
+        }
+
+        [Fact]
+        public void VcfAndIcsHoldTheNotesValues()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "vcf", new[] { "($Contacts)", "($Inbox)" });
+                Assert.Equal(new[] { "Contacts/000001.vcf", "Contacts/000002.vcf" }, Files(output));
+                string card = File.ReadAllText(Path.Combine(output, "Contacts", "000001.vcf"));
+                Assert.Contains("N:Smith;Bob;;;", card);
+                Assert.Contains("ORG:Acme Ltd;", card);
+                Assert.Contains("TITLE:Controller", card);
+                Assert.Contains("TEL;TYPE=WORK,VOICE:+44 20 7946 0001", card);
+                Assert.Contains("EMAIL;TYPE=INTERNET,PREF:bob.smith@acme.test", card);
+                Assert.Contains("ADR;TYPE=WORK:;;1 High Street;London;;EC1A 1AA;United Kingdom", card);
+                Assert.Contains("ADR;TYPE=HOME:;;5 Park Lane;London;;W1K 1AA;United Kingdom", card);
+
+                output = Export(main, "ics", new[] { "($Calendar)" });
+                string ics = File.ReadAllText(Path.Combine(output, "Calendar", "000001.ics")).Replace("\r\n ", "");
+                Assert.Contains("DTSTART:20240212T090000Z", ics);
+                Assert.Contains("DTEND:20240212T103000Z", ics);
+                Assert.Contains("SUMMARY:Budget review", ics);
+                Assert.Contains("LOCATION:Room 4", ics);
+                Assert.Contains("mailto:carol@example.test", ics);
             }
         }
     }

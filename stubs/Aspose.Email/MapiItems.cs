@@ -296,16 +296,26 @@ namespace Aspose.Email.Mapi
             }
             if (Organizer != null)
             {
-                line("ORGANIZER;CN=\"" + Organizer.Name + "\":mailto:" + (Organizer as MailboxAddress)?.Address);
+                line("ORGANIZER" + Person(Organizer.Name, (Organizer as MailboxAddress)?.Address));
             }
             foreach (var attendee in Attendees.AppointmentRecipients)
             {
                 string role = attendee.RecipientType == MapiRecipientType.MAPI_CC ? "OPT-PARTICIPANT" : "REQ-PARTICIPANT";
-                line("ATTENDEE;ROLE=" + role + ";CN=\"" + attendee.DisplayName + "\":mailto:" + attendee.EmailAddress);
+                line("ATTENDEE;ROLE=" + role + Person(attendee.DisplayName, attendee.EmailAddress));
             }
             line("END:VEVENT");
             line("END:VCALENDAR");
             return ics.ToString();
+        }
+
+        /// <summary>
+        /// ";CN=name:mailto:address"; a name with no e-mail address gets the value invalid:nomail.
+        /// </summary>
+        static string Person(string name, string address)
+        {
+            bool mail = !string.IsNullOrEmpty(address) && address.Contains("@");
+            name = string.IsNullOrEmpty(name) ? address : name;
+            return (string.IsNullOrEmpty(name) ? "" : ";CN=\"" + name.Replace("\"", "'") + "\"") + (mail ? ":mailto:" + address : ":invalid:nomail");
         }
     }
 
