@@ -913,9 +913,9 @@ namespace DorreRen
                     FolderPath = FolderPath.Replace("\\\\", "");
                 }
 
-                // DirectorySeparatorChar is '\' on Windows, so the path is split only on
-                // backslashes, and forward slashes stay part of the folder names.
-                string[] FolderPathList = FolderPath.Split(System.IO.Path.DirectorySeparatorChar);
+                // The path is split only on backslashes, as DirectorySeparatorChar is on Windows,
+                // and forward slashes stay part of the folder names.
+                string[] FolderPathList = FolderPath.Split('\\');
                 Aspose.Email.Storage.Pst.FolderInfo currFolder;
                 currFolder = pst.RootFolder;
                 foreach (string _strTxt in FolderPathList)
@@ -962,7 +962,7 @@ namespace DorreRen
                 folderPath = folderPath.Replace("\\\\", "");
             }
 
-            string[] folderPathSplit = folderPath.Split(System.IO.Path.DirectorySeparatorChar);
+            string[] folderPathSplit = folderPath.Split('\\');
 
             // The keyword checks run in this order, so a type containing both "calendar" and
             // "task" maps to IPF.Appointment.

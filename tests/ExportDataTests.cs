@@ -209,5 +209,29 @@ namespace DorreRen.Tests
                 Assert.Contains("mailto:carol@example.test", ics);
             }
         }
+    
+        [Fact]
+        public void PstHoldsEachFolderWithItsMessages()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            {
+                string output = Export(main, "pst", new[] { "($Inbox)", "Projects", "Projects\\Alpha", "($Contacts)" });
+                using (var store = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(output + ".pst", false))
+                {
+                    var root = store.RootFolder;
+                    var inbox = root.EnumerateFolders().Single(f => f.DisplayName == "Inbox");
+                    Assert.Equal(new[] { "Quarterly report", "Minutes attached", "Newsletter February" }, inbox.EnumerateMapiMessages().Select(m => m.Subject));
+                    Assert.All(inbox.EnumerateMapiMessages(), m => Assert.Equal("IPM.Note", m.MessageClass));
+                    var alpha = root.EnumerateFolders().Single(f => f.DisplayName == "Projects").EnumerateFolders().Single(f => f.DisplayName == "Alpha");
+                    Assert.Equal("Alpha kick-off", alpha.EnumerateMapiMessages().Single().Subject);
+                    var contacts = root.EnumerateFolders().Single(f => f.DisplayName == "Contacts").EnumerateMapiMessages().ToList();
+                    Assert.Equal(2, contacts.Count);
+                    var bob = (MapiContact)contacts[0].ToMapiMessageItem();
+                    Assert.Equal("Smith", bob.NameInfo.Surname);
+                    Assert.Equal("Acme Ltd", bob.ProfessionalInfo.CompanyName);
+                    Assert.Equal("London", bob.PhysicalAddresses.WorkAddress.City);
+                }
+            }
+        }
     }
 }
