@@ -31,6 +31,7 @@ namespace DorreRen
             this.panelButtons = new System.Windows.Forms.FlowLayoutPanel();
             this.buttonAddFiles = new System.Windows.Forms.Button();
             this.buttonExport = new System.Windows.Forms.Button();
+            this.buttonGmail = new System.Windows.Forms.Button();
             this.treeView1 = new System.Windows.Forms.TreeView();
             this.panelButtons.SuspendLayout();
             this.SuspendLayout();
@@ -39,6 +40,7 @@ namespace DorreRen
             // 
             this.panelButtons.Controls.Add(this.buttonAddFiles);
             this.panelButtons.Controls.Add(this.buttonExport);
+            this.panelButtons.Controls.Add(this.buttonGmail);
             this.panelButtons.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelButtons.Name = "panelButtons";
             this.panelButtons.Size = new System.Drawing.Size(684, 36);
@@ -59,6 +61,14 @@ namespace DorreRen
             this.buttonExport.TabIndex = 1;
             this.buttonExport.Text = "Export";
             this.buttonExport.Click += new System.EventHandler(this.buttonExport_Click);
+            // 
+            // buttonGmail
+            // 
+            this.buttonGmail.AutoSize = true;
+            this.buttonGmail.Name = "buttonGmail";
+            this.buttonGmail.TabIndex = 2;
+            this.buttonGmail.Text = "Gmail / IMAP";
+            this.buttonGmail.Click += new System.EventHandler(this.buttonGmail_Click);
             // 
             // treeView1
             // 
@@ -87,6 +97,7 @@ namespace DorreRen
         private System.Windows.Forms.FlowLayoutPanel panelButtons;
         private System.Windows.Forms.Button buttonAddFiles;
         private System.Windows.Forms.Button buttonExport;
+        private System.Windows.Forms.Button buttonGmail;
         internal System.Windows.Forms.TreeView treeView1;
     }
 }

@@ -110,6 +110,30 @@ namespace DorreRen
             }
         }
 
+        private void buttonGmail_Click(object sender, EventArgs e)
+        {
+            using (ImapSignIn signIn = new ImapSignIn())
+            {
+                if (signIn.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                using (signIn.imapclientservices)
+                using (MigrateToGmail dialog = new MigrateToGmail())
+                {
+                    dialog.imapclientservices = signIn.imapclientservices;
+                    dialog.sourceFileListData = sourceFileListData;
+                    dialog.treeView = treeView1;
+                    dialog.tempPath = tempPath;
+                    dialog.MailBoxList = new List<string> { signIn.EmailAddress };
+                    dialog.defaultusername = signIn.EmailAddress;
+                    dialog.sqldata = sqldata;
+                    dialog.SoftwareAs = "Demo";
+                    dialog.ShowDialog(this);
+                }
+            }
+        }
+
         private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)
         {
             foreach (TreeNode child in e.Node.Nodes)

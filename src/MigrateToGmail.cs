@@ -621,8 +621,8 @@ namespace DorreRen
                                                             {
                                                                 this.buttonMigration.Invoke(new MethodInvoker(() =>
                                                                 {
-                                                                    // Maximum is idx + 1 because the loop index runs
-                                                                    // from 0 to idx inclusive.
+                                                                    // Maximum is idx + 1; the loop index runs from 1 to
+                                                                    // idx inclusive, as view positions are 1-based.
                                                                     progressBar1.Maximum = idx + 1;
                                                                     toolStripStatusL1.Text = "Loading Message :" + path;
                                                                     if (tempLog != null)
@@ -650,11 +650,11 @@ namespace DorreRen
                                                                 // An entry that cannot be read or converted throws
                                                                 // inside the inner try and is skipped; the loop
                                                                 // moves to the next index.
-                                                                for (int i = 0; i <= idx; i++)
+                                                                for (int i = 1; i <= idx; i++)
                                                                 {
 
                                                                     // In demo mode the loop stops when i reaches 31, so
-                                                                    // at most the indexes 0 to 30 are tried in each
+                                                                    // at most the indexes 1 to 30 are tried in each
                                                                     // folder.
                                                                     if (SoftwareAs == "Demo" && i > 30)
                                                                     {
