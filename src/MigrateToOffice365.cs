@@ -899,7 +899,7 @@ namespace DorreRen
                                 _access_paramiter.exservices = new ExchangeService();
                                 // Fixed Exchange Online EWS endpoint; OAuth bearer credentials
                                 // carry the access token.
-                                _access_paramiter.exservices.Url = new Uri(@"https://outlook.office365.com/EWS/Exchange.asmx");
+                                _access_paramiter.exservices.Url = new Uri(System.Configuration.ConfigurationManager.AppSettings["EwsUrl"]);
                                 _access_paramiter.exservices.Credentials = new OAuthCredentials(_authResult.AccessToken);
                                 // X-AnchorMailbox names the signed-in account so Exchange Online
                                 // routes the requests to that mailbox's server.
