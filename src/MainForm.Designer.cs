@@ -32,6 +32,7 @@ namespace DorreRen
             this.buttonAddFiles = new System.Windows.Forms.Button();
             this.buttonExport = new System.Windows.Forms.Button();
             this.buttonGmail = new System.Windows.Forms.Button();
+            this.buttonOffice365 = new System.Windows.Forms.Button();
             this.treeView1 = new System.Windows.Forms.TreeView();
             this.panelButtons.SuspendLayout();
             this.SuspendLayout();
@@ -41,6 +42,7 @@ namespace DorreRen
             this.panelButtons.Controls.Add(this.buttonAddFiles);
             this.panelButtons.Controls.Add(this.buttonExport);
             this.panelButtons.Controls.Add(this.buttonGmail);
+            this.panelButtons.Controls.Add(this.buttonOffice365);
             this.panelButtons.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelButtons.Name = "panelButtons";
             this.panelButtons.Size = new System.Drawing.Size(684, 36);
@@ -70,6 +72,14 @@ namespace DorreRen
             this.buttonGmail.Text = "Gmail / IMAP";
             this.buttonGmail.Click += new System.EventHandler(this.buttonGmail_Click);
             // 
+            // buttonOffice365
+            // 
+            this.buttonOffice365.AutoSize = true;
+            this.buttonOffice365.Name = "buttonOffice365";
+            this.buttonOffice365.TabIndex = 3;
+            this.buttonOffice365.Text = "Office 365";
+            this.buttonOffice365.Click += new System.EventHandler(this.buttonOffice365_Click);
+            // 
             // treeView1
             // 
             this.treeView1.CheckBoxes = true;
@@ -98,6 +108,7 @@ namespace DorreRen
         private System.Windows.Forms.Button buttonAddFiles;
         private System.Windows.Forms.Button buttonExport;
         private System.Windows.Forms.Button buttonGmail;
+        private System.Windows.Forms.Button buttonOffice365;
         internal System.Windows.Forms.TreeView treeView1;
     }
 }

@@ -134,6 +134,29 @@ namespace DorreRen
             }
         }
 
+        private void buttonOffice365_Click(object sender, EventArgs e)
+        {
+            using (Office365SignIn signIn = new Office365SignIn())
+            {
+                if (signIn.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                using (MigrateToOffice365 dialog = new MigrateToOffice365())
+                {
+                    dialog._access_paramiter = new AccessParameters { ClientId = signIn.ClientId, TenantId = signIn.TenantId };
+                    dialog.MailBoxList = signIn.MailBoxList;
+                    dialog.defaultusername = signIn.MailBoxList[0];
+                    dialog.sourceFileListData = sourceFileListData;
+                    dialog.treeView = treeView1;
+                    dialog.tempPath = tempPath;
+                    dialog.sqldata = sqldata;
+                    dialog.SoftwareAs = "Demo";
+                    dialog.ShowDialog(this);
+                }
+            }
+        }
+
         private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)
         {
             foreach (TreeNode child in e.Node.Nodes)

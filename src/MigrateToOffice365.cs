@@ -52,7 +52,7 @@ namespace DorreRen
         public AccessParameters _access_paramiter { get; set; }
         /// <summary>
         /// Compared with "Demo" in the item loops. In that mode each folder stops after entry
-        /// position 30, so at most 31 positions (0 to 30) are processed per folder.
+        /// position 30, so at most 30 positions (1 to 30) are processed per folder.
         /// </summary>
         public string SoftwareAs { get; set; }
         public Product pd { get; set; }
@@ -1306,10 +1306,10 @@ namespace DorreRen
                                                                     }
 
                                                                 }
-                                                                // Positions run from 0 to counter inclusive, counter
-                                                                // + 1 passes in all. An entry that throws or
+                                                                // Positions run from 1 to counter inclusive, as view
+                                                                // positions are 1-based. An entry that throws or
                                                                 // converts to null is passed over.
-                                                                for (int entryPos = 0; entryPos <= (counter); entryPos++)
+                                                                for (int entryPos = 1; entryPos <= (counter); entryPos++)
                                                                 {
                                                                     // In Demo mode the folder stops after position 30.
                                                                     // Cancel is honoured only between items.
@@ -1389,7 +1389,7 @@ namespace DorreRen
                                                                                                 }
                                                                                                 catch { }
                                                                                             }
-                                                                                            else if (msg.MessageClass == "IPF.Task")
+                                                                                            else if (msg.MessageClass == "IPM.Task")
                                                                                             {
                                                                                                 // The task and sticky-note classes are matched with
                                                                                                 // exact case, unlike the calendar and contact tests,
@@ -1879,7 +1879,7 @@ namespace DorreRen
                                                                                                     }
                                                                                                     catch { }
                                                                                                 }
-                                                                                                else if (msg.MessageClass == "IPF.Task")
+                                                                                                else if (msg.MessageClass == "IPM.Task")
                                                                                                 {
                                                                                                     try
                                                                                                     {
