@@ -78,17 +78,34 @@ namespace DorreRen
         /// </summary>
         public async Task<AuthenticationResult> GetAccessToken(AccessParameters self)
         {
-            var result = await self.Application.AcquireTokenWithDeviceCode(Scopes, code =>
+            Form owner = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && !f.IsDisposed);
+            Form notice = null;
+            try
             {
-                Form owner = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault();
-                if (owner != null)
+                var result = await self.Application.AcquireTokenWithDeviceCode(Scopes, code =>
                 {
-                    owner.BeginInvoke((MethodInvoker)(() => MessageBox.Show(owner, code.Message, "Office 365 sign-in", MessageBoxButtons.OK, MessageBoxIcon.Information)));
+                    Console.WriteLine(code.Message);
+                    if (owner != null)
+                    {
+                        // shown without waiting, so the sign-in goes on while the user reads it
+                        owner.BeginInvoke((MethodInvoker)(() =>
+                        {
+                            notice = new Form { Text = "Office 365 sign-in", Width = 520, Height = 120, StartPosition = FormStartPosition.CenterParent };
+                            notice.Controls.Add(new TextBox { Text = code.Message, Multiline = true, ReadOnly = true, Dock = DockStyle.Fill });
+                            notice.Show(owner);
+                        }));
+                    }
+                    return System.Threading.Tasks.Task.FromResult(0);
+                }).ExecuteAsync().ConfigureAwait(false);
+                return self.Keep(result);
+            }
+            finally
+            {
+                if (owner != null && owner.IsHandleCreated)
+                {
+                    owner.BeginInvoke((MethodInvoker)(() => notice?.Close()));
                 }
-                Console.WriteLine(code.Message);
-                return System.Threading.Tasks.Task.FromResult(0);
-            }).ExecuteAsync().ConfigureAwait(false);
-            return self.Keep(result);
+            }
         }
 
         /// <summary>

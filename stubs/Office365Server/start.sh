@@ -22,8 +22,11 @@ openssl x509 -in "$KEYS/cert.pem" -outform DER -out "$CERTS/$PORT.cer"
 openssl rsa -in "$KEYS/key.pem" -outform PVK -pvk-none -out "$CERTS/$PORT.pvk" 2>/dev/null
 cert-sync --user "$KEYS/cert.pem" >/dev/null 2>&1
 dotnet build "$HERE/Office365Server.csproj" -nologo -v q -clp:NoSummary >/dev/null
+# a server left running on this port is stopped first
+[ -f "$KEYS/$PORT.pid" ] && kill "$(cat "$KEYS/$PORT.pid")" 2>/dev/null && sleep 0.5
 nohup mono "$HERE/bin/Debug/net48/Office365Server.exe" --port "$PORT" --data "$DATA" "$@" > "$DATA/server.log" 2>&1 &
 echo $! > "$DATA/server.pid"
+cp "$DATA/server.pid" "$KEYS/$PORT.pid"
 for i in $(seq 100); do
     (exec 3<>"/dev/tcp/127.0.0.1/$PORT") 2>/dev/null && break
     sleep 0.1
