@@ -54,9 +54,6 @@ namespace Aspose.Email.Mapi
             {
                 msg = new MsgKit.Email(sender, subject, false, false, false);
             }
-            // MsgKit keeps the message class internal and leaves a contact as IPM.Note
-            var messageClass = item is MapiContact ? MessageClass.IPM_Contact : item is MapiCalendar ? MessageClass.IPM_Appointment : item is MapiTask ? MessageClass.IPM_Task : MessageClass.IPM_Note;
-            typeof(MsgKit.Message).GetField("Class", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(msg, messageClass);
             using (msg)
             {
                 foreach (var recipient in message.Recipients)
