@@ -133,5 +133,23 @@ namespace DorreRen.Tests
                 Assert.Contains(">From the office", read[1].TextBody);
             }
         }
+    
+        [Fact]
+        public void AMeetingByCategoryKeepsItsHeadersAndFields()
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder(), "meetings.nsf");
+            File.WriteAllText(path, "<database title='m'><view name='Meetings by Category'><document form='Appointment'>"
+                + "<item name='From'><text>carol@example.test</text></item><item name='Subject'><text>Planning</text></item>"
+                + "<item name='Location'><text>Room 2</text></item></document></view></database>");
+            using (var main = TestEnvironment.OpenSample())
+            {
+                main.sourceFileListData.Clear();
+                main.AddFiles(new[] { path });
+                var message = Build(main, "Meetings by Category", 1);
+                Assert.Equal("Planning", message.Subject);
+                Assert.Equal("carol@example.test", message.SenderEmailAddress);
+                Assert.Contains("<b>Location:</b>Room 2", message.BodyHtml);
+            }
+        }
     }
 }
