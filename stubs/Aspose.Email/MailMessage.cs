@@ -113,14 +113,22 @@ namespace Aspose.Email
         {
             using (var stream = File.Create(path))
             {
-                if (Entity is MessagePart message)
-                {
-                    message.Message.WriteTo(stream);
-                }
-                else
-                {
-                    ((MimePart)Entity).Content.DecodeTo(stream);
-                }
+                WriteContent(Entity, stream);
+            }
+        }
+
+        /// <summary>
+        /// Writes an entity's decoded content; an attached message as its RFC 822 text.
+        /// </summary>
+        internal static void WriteContent(MimeEntity entity, Stream stream)
+        {
+            if (entity is MessagePart message)
+            {
+                message.Message.WriteTo(stream);
+            }
+            else
+            {
+                ((MimePart)entity).Content.DecodeTo(stream);
             }
         }
     }
