@@ -59,6 +59,10 @@ namespace DorreRen
         {
             foreach (string path in paths)
             {
+                if (sourceFileListData.Any(s => s.FilePath == Path.GetFullPath(path)))
+                {
+                    continue;
+                }
                 NotesDatabase database;
                 try
                 {
@@ -67,10 +71,6 @@ namespace DorreRen
                 catch (Exception ex)
                 {
                     MessageBox.Show(this, path + ": " + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    continue;
-                }
-                if (sourceFileListData.Any(s => s.FilePath == database.FilePath))
-                {
                     continue;
                 }
                 sourceFileList source = new sourceFileList
