@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -14,24 +13,15 @@ namespace DorreRen.Tests
         public const string User = "admin@contoso.test";
         public const string ClientId = "dorreren-tests";
         public readonly string Data = Path.Combine(Path.GetTempPath(), "dorreren-o365-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        static readonly string Scripts = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", "Office365Server"));
 
         public Office365Server()
         {
-            Run("start.sh", "10444 " + Data + " --approve-as " + User + " --client-id " + ClientId);
-        }
-
-        static void Run(string script, string arguments)
-        {
-            using (var process = Process.Start(new ProcessStartInfo("bash", Path.Combine(Scripts, script) + " " + arguments) { UseShellExecute = false }))
-            {
-                process.WaitForExit();
-            }
+            TestEnvironment.RunScript("Office365Server", "start.sh", "10444 " + Data + " --approve-as " + User + " --client-id " + ClientId);
         }
 
         public void Dispose()
         {
-            Run("stop.sh", Data);
+            TestEnvironment.RunScript("Office365Server", "stop.sh", Data);
         }
     }
 

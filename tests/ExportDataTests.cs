@@ -21,16 +21,11 @@ namespace DorreRen.Tests
         /// </summary>
         internal static string Export(MainForm main, string mode, string[] folders, bool merge = false)
         {
-            var source = main.sourceFileListData[0];
-            foreach (var folder in source.FolderList)
-            {
-                folder.TreeNode.Checked = folders.Contains(folder.FullPath);
-            }
+            TestEnvironment.CheckFolders(main, folders);
             string destination = TestEnvironment.NewFolder();
             using (var dialog = new ExportData { treeView = main.treeView1, sourceFileListData = main.sourceFileListData, SoftwareAs = "Demo", tempPath = main.tempPath, sqldata = main.sqldata })
             {
-                dialog.CreateControl();
-                typeof(Form).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { System.EventArgs.Empty });
+                TestEnvironment.Load(dialog);
                 Set(dialog, "destinationPath", destination);
                 Set(dialog, "export_mode", mode);
                 ((CheckBox)Get(dialog, "checkBoxMerge")).Checked = merge;

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -20,7 +19,6 @@ namespace DorreRen.Tests
         public const string User = "ann.lee@example.test";
         public const string Password = "secret";
         readonly string folder = Path.Combine(Path.GetTempPath(), "dorreren-imap-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        readonly string scripts = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", "imap"));
 
         public ImapServer()
         {
@@ -28,22 +26,14 @@ namespace DorreRen.Tests
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            Run("start.sh", folder + " " + Port + " " + User + " " + Password);
+            TestEnvironment.RunScript("imap", "start.sh", folder + " " + Port + " " + User + " " + Password);
         }
 
         public int Port { get; }
 
-        void Run(string script, string arguments)
-        {
-            using (var process = Process.Start(new ProcessStartInfo("bash", Path.Combine(scripts, script) + " " + arguments) { UseShellExecute = false }))
-            {
-                process.WaitForExit();
-            }
-        }
-
         public void Dispose()
         {
-            Run("stop.sh", folder);
+            TestEnvironment.RunScript("imap", "stop.sh", folder);
         }
     }
 
@@ -64,15 +54,11 @@ namespace DorreRen.Tests
             using (var main = TestEnvironment.OpenSample())
             using (var client = new AsposeImapClient("127.0.0.1", server.Port, ImapServer.User, ImapServer.Password, Aspose.Email.Clients.SecurityOptions.None))
             {
-                foreach (var folder in main.sourceFileListData[0].FolderList)
-                {
-                    folder.TreeNode.Checked = folders.Contains(folder.FullPath);
-                }
+                TestEnvironment.CheckFolders(main, folders);
                 using (var dialog = new MigrateToGmail { imapclientservices = client, sourceFileListData = main.sourceFileListData, treeView = main.treeView1, tempPath = main.tempPath,
                     MailBoxList = new System.Collections.Generic.List<string> { ImapServer.User }, defaultusername = ImapServer.User, sqldata = main.sqldata, SoftwareAs = "Demo" })
                 {
-                    dialog.CreateControl();
-                    typeof(Form).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty });
+                    TestEnvironment.Load(dialog);
                     typeof(MigrateToGmail).GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, null });
                 }
             }

@@ -32,10 +32,7 @@ namespace DorreRen.Tests
         {
             using (var main = TestEnvironment.OpenSample())
             {
-                foreach (var folder in main.sourceFileListData[0].FolderList)
-                {
-                    folder.TreeNode.Checked = folders.Contains(folder.FullPath);
-                }
+                TestEnvironment.CheckFolders(main, folders);
                 using (var dialog = new MigrateToOffice365
                 {
                     _access_paramiter = new AccessParameters { ClientId = Office365Server.ClientId, TenantId = "common" },
@@ -48,8 +45,7 @@ namespace DorreRen.Tests
                     SoftwareAs = "Demo"
                 })
                 {
-                    dialog.CreateControl();
-                    typeof(Form).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty });
+                    TestEnvironment.Load(dialog);
                     setup?.Invoke(main, dialog);
                     Method("ImportTaskLoadData").Invoke(dialog, new object[] { null, null });
                 }

@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -48,6 +52,38 @@ namespace DorreRen.Tests
             var sql = new SQLData();
             sql.Init();
             return sql;
+        }
+    
+        /// <summary>
+        /// Runs a stand-in's script, stubs/STUB/SCRIPT, and waits for it.
+        /// </summary>
+        public static void RunScript(string stub, string script, string arguments)
+        {
+            string path = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", stub, script));
+            using (var process = Process.Start(new ProcessStartInfo("bash", path + " " + arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+            }
+        }
+
+        /// <summary>
+        /// Checks exactly these folders of the first opened database.
+        /// </summary>
+        public static void CheckFolders(MainForm main, string[] folders)
+        {
+            foreach (var folder in main.sourceFileListData[0].FolderList)
+            {
+                folder.TreeNode.Checked = folders.Contains(folder.FullPath);
+            }
+        }
+
+        /// <summary>
+        /// Creates the dialog's controls and runs its Load, as showing it would.
+        /// </summary>
+        public static void Load(Form dialog)
+        {
+            dialog.CreateControl();
+            typeof(Form).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty });
         }
     }
 }
