@@ -1024,8 +1024,8 @@ namespace DorreRen
             catch { }
         }
         /// <summary>
-        /// Worker body started by Import Now. For every source it binds a new O365_Lib to the
-        /// mapped mailbox. Then, for every checked folder, it opens the Notes view, ensures the
+        /// Worker body like LoadData, without the upload log; Import Now starts LoadData. For every
+        /// source it binds a new O365_Lib to the mapped mailbox. Then, for every checked folder, it opens the Notes view, ensures the
         /// target folder and uploads each entry with a throttling retry. UI changes go through
         /// Invoke because it runs on a thread-pool thread. Each source ends with Status Cancel or
         /// Completed, and the buttons are restored at the end.
@@ -1793,7 +1793,7 @@ namespace DorreRen
                                                                     }
 
                                                                 }
-                                                                for (int entryPos = 0; entryPos <= (counter); entryPos++)
+                                                                for (int entryPos = 1; entryPos <= (counter); entryPos++)
                                                                 {
                                                                     bool item_has_been_inserted = false;
                                                                     // The Demo limit is checked before the skip test, so
@@ -2065,7 +2065,7 @@ namespace DorreRen
 
         /// <summary>
         /// The button text picks the action: "Import Now" starts a background worker running
-        /// ImportTaskLoadData, and any other text closes the form. The worker disables the button
+        /// LoadData, and any other text closes the form. The worker disables the button
         /// while each source runs.
         /// </summary>
         private void buttonMigration_Click(object sender, EventArgs e)
@@ -2077,7 +2077,7 @@ namespace DorreRen
                     // BackgroundWorker runs DoWork on a thread-pool thread, which is why the
                     // worker wraps every control access in Invoke.
                     BackgroundWorker bgWorker = new BackgroundWorker();
-                    bgWorker.DoWork += new DoWorkEventHandler(ImportTaskLoadData);
+                    bgWorker.DoWork += new DoWorkEventHandler(LoadData);
                     bgWorker.RunWorkerAsync();
                 }
                 else

@@ -47,7 +47,7 @@ namespace DorreRen.Tests
                 {
                     TestEnvironment.Load(dialog);
                     setup?.Invoke(main, dialog);
-                    Method("ImportTaskLoadData").Invoke(dialog, new object[] { null, null });
+                    Method("LoadData").Invoke(dialog, new object[] { null, null });
                 }
             }
         }
@@ -100,6 +100,27 @@ namespace DorreRen.Tests
             });
             Assert.Equal(new[] { "000001.eml" }, Files("other@contoso.test", "Sent Mail"));
             Assert.Empty(Files("ann.lee@contoso.test", "Sent Mail"));
+        }
+
+        [Fact]
+        public void ASecondRunIgnoringUploadedItemsUploadsNothingAndKeepsTheLog()
+        {
+            string settings = TestEnvironment.NewFolder();
+            Environment.SetEnvironmentVariable("LOCALAPPDATA", settings);
+            const string mailbox = "carl.doe@contoso.test";
+            Migrate(new[] { "($Inbox)" }, (main, dialog) => main.sourceFileListData[0].Mailbox = mailbox);
+            string[] uploaded = Files(mailbox, "Inbox");
+            Assert.Equal(3, uploaded.Length);
+            Migrate(new[] { "($Inbox)" }, (main, dialog) =>
+            {
+                main.sourceFileListData[0].Mailbox = mailbox;
+                dialog.Controls.Find("checkBoxIgnoreItems", true).OfType<CheckBox>().Single().Checked = true;
+            });
+            Assert.Equal(uploaded, Files(mailbox, "Inbox"));
+            var log = LogWriter.ReadLogCsvFile(Path.Combine(settings, "_nsfLogs", "o365+sample+" + mailbox, "Inbox.csv"));
+            Assert.Equal(new[] { "1", "2", "3" }, log.Select(i => i.ItemsId));
+            Assert.Equal("Quarterly report--IPM.Note", log[0].ItemsSubject);
+            Assert.Equal("Upload From (sample.nsf ==To=> " + mailbox + ")", log[0].comments);
         }
     }
 }
