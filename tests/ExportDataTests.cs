@@ -190,7 +190,7 @@ namespace DorreRen.Tests
                 Assert.Contains("N:Smith;Bob;;;", card);
                 Assert.Contains("ORG:Acme Ltd;", card);
                 Assert.Contains("TITLE:Controller", card);
-                Assert.Contains("TEL;TYPE=WORK,VOICE:+44 20 7946 0001", card);
+                Assert.Single(card.Split('\n'), l => l.StartsWith("TEL;TYPE=WORK,VOICE:+44 20 7946 0001"));
                 Assert.Contains("EMAIL;TYPE=INTERNET,PREF:bob.smith@acme.test", card);
                 Assert.Contains("ADR;TYPE=WORK:;;1 High Street;London;;EC1A 1AA;United Kingdom", card);
                 Assert.Contains("ADR;TYPE=HOME:;;5 Park Lane;London;;W1K 1AA;United Kingdom", card);

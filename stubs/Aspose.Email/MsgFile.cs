@@ -121,7 +121,7 @@ namespace Aspose.Email.Mapi
                 MobileTelephoneNumber = contact.Telephones.MobileTelephoneNumber,
                 TTYTDDPhoneNumber = contact.Telephones.TtyTddPhoneNumber,
                 PagerTelephoneNumber = contact.Telephones.PagerTelephoneNumber,
-                OfficeTelephoneNumber = contact.Telephones.BusinessTelephoneNumber
+                OfficeTelephoneNumber = contact.Telephones.Business2TelephoneNumber
             };
             c.CompanyMain = new MsgKit.ContactCompanyMain { Name = contact.ProfessionalInfo.CompanyName };
             c.Business = new MsgKit.ContactBusiness();
@@ -275,7 +275,8 @@ namespace Aspose.Email.Mapi
             contact.Telephones.HomeTelephoneNumber = c.HomeTelephoneNumber;
             contact.Telephones.MobileTelephoneNumber = c.CellularTelephoneNumber;
             contact.Telephones.CarTelephoneNumber = c.CarTelephoneNumber;
-            contact.Telephones.TtyTddPhoneNumber = c.TextTelephone;
+            // the TTY/TDD number is read from its own property (0x3A4B); TextTelephone gives the telex number
+            contact.Telephones.TtyTddPhoneNumber = c.GetMapiProperty("3A4B") as string;
             contact.Telephones.PagerTelephoneNumber = c.BeeperTelephoneNumber;
             contact.ElectronicAddresses.BusinessFax.FaxNumber = c.BusinessFaxNumber;
             contact.ElectronicAddresses.HomeFax.FaxNumber = c.HomeFaxNumber;
