@@ -42,10 +42,9 @@ namespace DorreRen
             html = html.Replace("=3D", "=");
             html = html.Replace("&quot;", "\"");
             html = html.Replace("&apos;", "'");
-            html = html.Replace("&amp;", "&");
             html = html.Replace("&lt;", "<");
             html = html.Replace("&gt;", ">");
-            html = html.Replace("&nbsp;", "");
+            html = html.Replace("&nbsp;", " ");
             html = html.Replace("&iexcl;", "¡");
             html = html.Replace("&cent;", "¢");
             html = html.Replace("&pound;", "£");
@@ -141,19 +140,20 @@ namespace DorreRen
             html = html.Replace("&yacute;", "ý");
             html = html.Replace("&thorn;", "þ");
             html = html.Replace("&yuml;", "ÿ");
+            html = html.Replace("&amp;", "&");
 
 
 
-            html = html.Replace("20%", " ");
-            html = html.Replace("21%", "!");
-            html = html.Replace("22%", "\"");
-            html = html.Replace("23%", "#");
-            html = html.Replace("24%", "$");
-            html = html.Replace("25%", "%");
-            html = html.Replace("26%", "&");
-            html = html.Replace("27%", "'");
-            html = html.Replace("28%", "(");
-            html = html.Replace("29%", ")");
+            html = html.Replace("%20", " ");
+            html = html.Replace("%21", "!");
+            html = html.Replace("%22", "\"");
+            html = html.Replace("%23", "#");
+            html = html.Replace("%24", "$");
+            html = html.Replace("%25", "%");
+            html = html.Replace("%26", "&");
+            html = html.Replace("%27", "'");
+            html = html.Replace("%28", "(");
+            html = html.Replace("%29", ")");
             html = html.Replace("%2A", "*");
             html = html.Replace("%2B", "+");
             html = html.Replace("%2C", ",");
@@ -162,16 +162,16 @@ namespace DorreRen
             html = html.Replace("%2F", "/");
 
             // HTML codes 30-39
-            html = html.Replace("30%", "0");
-            html = html.Replace("31%", "1");
-            html = html.Replace("32%", "2");
-            html = html.Replace("33%", "3");
-            html = html.Replace("34%", "4");
-            html = html.Replace("35%", "5");
-            html = html.Replace("36%", "6");
-            html = html.Replace("37%", "7");
-            html = html.Replace("38%", "8");
-            html = html.Replace("39%", "9");
+            html = html.Replace("%30", "0");
+            html = html.Replace("%31", "1");
+            html = html.Replace("%32", "2");
+            html = html.Replace("%33", "3");
+            html = html.Replace("%34", "4");
+            html = html.Replace("%35", "5");
+            html = html.Replace("%36", "6");
+            html = html.Replace("%37", "7");
+            html = html.Replace("%38", "8");
+            html = html.Replace("%39", "9");
 
             html = html.Replace("%3A", ":");
             html = html.Replace("%3B", ";");
@@ -181,16 +181,16 @@ namespace DorreRen
             html = html.Replace("%3F", "?");
 
             // HTML codes 40-49
-            html = html.Replace("40%", "@");
-            html = html.Replace("41%", "A");
-            html = html.Replace("42%", "B");
-            html = html.Replace("43%", "C");
-            html = html.Replace("44%", "D");
-            html = html.Replace("45%", "E");
-            html = html.Replace("46%", "F");
-            html = html.Replace("47%", "G");
-            html = html.Replace("48%", "H");
-            html = html.Replace("49%", "I");
+            html = html.Replace("%40", "@");
+            html = html.Replace("%41", "A");
+            html = html.Replace("%42", "B");
+            html = html.Replace("%43", "C");
+            html = html.Replace("%44", "D");
+            html = html.Replace("%45", "E");
+            html = html.Replace("%46", "F");
+            html = html.Replace("%47", "G");
+            html = html.Replace("%48", "H");
+            html = html.Replace("%49", "I");
 
             html = html.Replace("%4A", "J");
             html = html.Replace("%4B", "K");
@@ -200,16 +200,16 @@ namespace DorreRen
             html = html.Replace("%4F", "O");
 
             // HTML codes 50-59
-            html = html.Replace("50%", "P");
-            html = html.Replace("51%", "Q");
-            html = html.Replace("52%", "R");
-            html = html.Replace("53%", "S");
-            html = html.Replace("54%", "T");
-            html = html.Replace("55%", "U");
-            html = html.Replace("56%", "V");
-            html = html.Replace("57%", "W");
-            html = html.Replace("58%", "X");
-            html = html.Replace("59%", "Y");
+            html = html.Replace("%50", "P");
+            html = html.Replace("%51", "Q");
+            html = html.Replace("%52", "R");
+            html = html.Replace("%53", "S");
+            html = html.Replace("%54", "T");
+            html = html.Replace("%55", "U");
+            html = html.Replace("%56", "V");
+            html = html.Replace("%57", "W");
+            html = html.Replace("%58", "X");
+            html = html.Replace("%59", "Y");
 
             html = html.Replace("%5A", "Z");
             html = html.Replace("%5B", "[");
@@ -219,16 +219,16 @@ namespace DorreRen
             html = html.Replace("%5F", "_");
 
             // HTML codes 60-69
-            html = html.Replace("60%", "`");
-            html = html.Replace("61%", "a");
-            html = html.Replace("62%", "b");
-            html = html.Replace("63%", "c");
-            html = html.Replace("64%", "d");
-            html = html.Replace("65%", "e");
-            html = html.Replace("66%", "f");
-            html = html.Replace("67%", "g");
-            html = html.Replace("68%", "h");
-            html = html.Replace("69%", "i");
+            html = html.Replace("%60", "`");
+            html = html.Replace("%61", "a");
+            html = html.Replace("%62", "b");
+            html = html.Replace("%63", "c");
+            html = html.Replace("%64", "d");
+            html = html.Replace("%65", "e");
+            html = html.Replace("%66", "f");
+            html = html.Replace("%67", "g");
+            html = html.Replace("%68", "h");
+            html = html.Replace("%69", "i");
 
             html = html.Replace("%6A", "j");
             html = html.Replace("%6B", "k");
@@ -238,16 +238,16 @@ namespace DorreRen
             html = html.Replace("%6F", "o");
 
             // HTML codes 70-79
-            html = html.Replace("70%", "p");
-            html = html.Replace("71%", "q");
-            html = html.Replace("72%", "r");
-            html = html.Replace("73%", "s");
-            html = html.Replace("74%", "t");
-            html = html.Replace("75%", "u");
-            html = html.Replace("76%", "v");
-            html = html.Replace("77%", "w");
-            html = html.Replace("78%", "x");
-            html = html.Replace("79%", "y");
+            html = html.Replace("%70", "p");
+            html = html.Replace("%71", "q");
+            html = html.Replace("%72", "r");
+            html = html.Replace("%73", "s");
+            html = html.Replace("%74", "t");
+            html = html.Replace("%75", "u");
+            html = html.Replace("%76", "v");
+            html = html.Replace("%77", "w");
+            html = html.Replace("%78", "x");
+            html = html.Replace("%79", "y");
 
             html = html.Replace("%7A", "z");
             html = html.Replace("%7B", "{");
@@ -257,16 +257,16 @@ namespace DorreRen
             html = html.Replace("%7F", "");
 
             // HTML codes 80-89
-            html = html.Replace("80%", "`");
-            html = html.Replace("81%", "\u0081");
-            html = html.Replace("82%", "‚");
-            html = html.Replace("83%", "ƒ");
-            html = html.Replace("84%", "„");
-            html = html.Replace("85%", "…");
-            html = html.Replace("86%", "†");
-            html = html.Replace("87%", "‡");
-            html = html.Replace("88%", "ˆ");
-            html = html.Replace("89%", "‰");
+            html = html.Replace("%80", "`");
+            html = html.Replace("%81", "\u0081");
+            html = html.Replace("%82", "‚");
+            html = html.Replace("%83", "ƒ");
+            html = html.Replace("%84", "„");
+            html = html.Replace("%85", "…");
+            html = html.Replace("%86", "†");
+            html = html.Replace("%87", "‡");
+            html = html.Replace("%88", "ˆ");
+            html = html.Replace("%89", "‰");
 
             html = html.Replace("%8A", "Š");
             html = html.Replace("%8B", "‹");
@@ -276,16 +276,16 @@ namespace DorreRen
             html = html.Replace("%8F", "\u008F");
 
             // HTML codes 90-99
-            html = html.Replace("90%", "\u0090");
-            html = html.Replace("91%", "‘");
-            html = html.Replace("92%", "’");
-            html = html.Replace("93%", "“");
-            html = html.Replace("94%", "”");
-            html = html.Replace("95%", "•");
-            html = html.Replace("96%", "–");
-            html = html.Replace("97%", "—");
-            html = html.Replace("98%", "˜");
-            html = html.Replace("99%", "™");
+            html = html.Replace("%90", "\u0090");
+            html = html.Replace("%91", "‘");
+            html = html.Replace("%92", "’");
+            html = html.Replace("%93", "“");
+            html = html.Replace("%94", "”");
+            html = html.Replace("%95", "•");
+            html = html.Replace("%96", "–");
+            html = html.Replace("%97", "—");
+            html = html.Replace("%98", "˜");
+            html = html.Replace("%99", "™");
 
             html = html.Replace("%9A", "š");
             html = html.Replace("%9B", "›");
@@ -410,16 +410,16 @@ namespace DorreRen
 
 
 
-            html = html.Replace("20=", " ");
-            html = html.Replace("21=", "!");
-            html = html.Replace("22=", "\"");
-            html = html.Replace("23=", "#");
-            html = html.Replace("24=", "$");
-            html = html.Replace("25=", "=");
-            html = html.Replace("26=", "&");
-            html = html.Replace("27=", "'");
-            html = html.Replace("28=", "(");
-            html = html.Replace("29=", ")");
+            html = html.Replace("=20", " ");
+            html = html.Replace("=21", "!");
+            html = html.Replace("=22", "\"");
+            html = html.Replace("=23", "#");
+            html = html.Replace("=24", "$");
+            html = html.Replace("=25", "%");
+            html = html.Replace("=26", "&");
+            html = html.Replace("=27", "'");
+            html = html.Replace("=28", "(");
+            html = html.Replace("=29", ")");
             html = html.Replace("=2A", "*");
             html = html.Replace("=2B", "+");
             html = html.Replace("=2C", ",");
@@ -428,16 +428,16 @@ namespace DorreRen
             html = html.Replace("=2F", "/");
 
             // HTML codes 30-39
-            html = html.Replace("30=", "0");
-            html = html.Replace("31=", "1");
-            html = html.Replace("32=", "2");
-            html = html.Replace("33=", "3");
-            html = html.Replace("34=", "4");
-            html = html.Replace("35=", "5");
-            html = html.Replace("36=", "6");
-            html = html.Replace("37=", "7");
-            html = html.Replace("38=", "8");
-            html = html.Replace("39=", "9");
+            html = html.Replace("=30", "0");
+            html = html.Replace("=31", "1");
+            html = html.Replace("=32", "2");
+            html = html.Replace("=33", "3");
+            html = html.Replace("=34", "4");
+            html = html.Replace("=35", "5");
+            html = html.Replace("=36", "6");
+            html = html.Replace("=37", "7");
+            html = html.Replace("=38", "8");
+            html = html.Replace("=39", "9");
 
             html = html.Replace("=3A", ":");
             html = html.Replace("=3B", ";");
@@ -447,16 +447,16 @@ namespace DorreRen
             html = html.Replace("=3F", "?");
 
             // HTML codes 40-49
-            html = html.Replace("40=", "@");
-            html = html.Replace("41=", "A");
-            html = html.Replace("42=", "B");
-            html = html.Replace("43=", "C");
-            html = html.Replace("44=", "D");
-            html = html.Replace("45=", "E");
-            html = html.Replace("46=", "F");
-            html = html.Replace("47=", "G");
-            html = html.Replace("48=", "H");
-            html = html.Replace("49=", "I");
+            html = html.Replace("=40", "@");
+            html = html.Replace("=41", "A");
+            html = html.Replace("=42", "B");
+            html = html.Replace("=43", "C");
+            html = html.Replace("=44", "D");
+            html = html.Replace("=45", "E");
+            html = html.Replace("=46", "F");
+            html = html.Replace("=47", "G");
+            html = html.Replace("=48", "H");
+            html = html.Replace("=49", "I");
 
             html = html.Replace("=4A", "J");
             html = html.Replace("=4B", "K");
@@ -466,16 +466,16 @@ namespace DorreRen
             html = html.Replace("=4F", "O");
 
             // HTML codes 50-59
-            html = html.Replace("50=", "P");
-            html = html.Replace("51=", "Q");
-            html = html.Replace("52=", "R");
-            html = html.Replace("53=", "S");
-            html = html.Replace("54=", "T");
-            html = html.Replace("55=", "U");
-            html = html.Replace("56=", "V");
-            html = html.Replace("57=", "W");
-            html = html.Replace("58=", "X");
-            html = html.Replace("59=", "Y");
+            html = html.Replace("=50", "P");
+            html = html.Replace("=51", "Q");
+            html = html.Replace("=52", "R");
+            html = html.Replace("=53", "S");
+            html = html.Replace("=54", "T");
+            html = html.Replace("=55", "U");
+            html = html.Replace("=56", "V");
+            html = html.Replace("=57", "W");
+            html = html.Replace("=58", "X");
+            html = html.Replace("=59", "Y");
 
             html = html.Replace("=5A", "Z");
             html = html.Replace("=5B", "[");
@@ -485,16 +485,16 @@ namespace DorreRen
             html = html.Replace("=5F", "_");
 
             // HTML codes 60-69
-            html = html.Replace("60=", "`");
-            html = html.Replace("61=", "a");
-            html = html.Replace("62=", "b");
-            html = html.Replace("63=", "c");
-            html = html.Replace("64=", "d");
-            html = html.Replace("65=", "e");
-            html = html.Replace("66=", "f");
-            html = html.Replace("67=", "g");
-            html = html.Replace("68=", "h");
-            html = html.Replace("69=", "i");
+            html = html.Replace("=60", "`");
+            html = html.Replace("=61", "a");
+            html = html.Replace("=62", "b");
+            html = html.Replace("=63", "c");
+            html = html.Replace("=64", "d");
+            html = html.Replace("=65", "e");
+            html = html.Replace("=66", "f");
+            html = html.Replace("=67", "g");
+            html = html.Replace("=68", "h");
+            html = html.Replace("=69", "i");
 
             html = html.Replace("=6A", "j");
             html = html.Replace("=6B", "k");
@@ -504,16 +504,16 @@ namespace DorreRen
             html = html.Replace("=6F", "o");
 
             // HTML codes 70-79
-            html = html.Replace("70=", "p");
-            html = html.Replace("71=", "q");
-            html = html.Replace("72=", "r");
-            html = html.Replace("73=", "s");
-            html = html.Replace("74=", "t");
-            html = html.Replace("75=", "u");
-            html = html.Replace("76=", "v");
-            html = html.Replace("77=", "w");
-            html = html.Replace("78=", "x");
-            html = html.Replace("79=", "y");
+            html = html.Replace("=70", "p");
+            html = html.Replace("=71", "q");
+            html = html.Replace("=72", "r");
+            html = html.Replace("=73", "s");
+            html = html.Replace("=74", "t");
+            html = html.Replace("=75", "u");
+            html = html.Replace("=76", "v");
+            html = html.Replace("=77", "w");
+            html = html.Replace("=78", "x");
+            html = html.Replace("=79", "y");
 
             html = html.Replace("=7A", "z");
             html = html.Replace("=7B", "{");
@@ -523,16 +523,16 @@ namespace DorreRen
             html = html.Replace("=7F", "");
 
             // HTML codes 80-89
-            html = html.Replace("80=", "`");
-            html = html.Replace("81=", "\u0081");
-            html = html.Replace("82=", "‚");
-            html = html.Replace("83=", "ƒ");
-            html = html.Replace("84=", "„");
-            html = html.Replace("85=", "…");
-            html = html.Replace("86=", "†");
-            html = html.Replace("87=", "‡");
-            html = html.Replace("88=", "ˆ");
-            html = html.Replace("89=", "‰");
+            html = html.Replace("=80", "`");
+            html = html.Replace("=81", "\u0081");
+            html = html.Replace("=82", "‚");
+            html = html.Replace("=83", "ƒ");
+            html = html.Replace("=84", "„");
+            html = html.Replace("=85", "…");
+            html = html.Replace("=86", "†");
+            html = html.Replace("=87", "‡");
+            html = html.Replace("=88", "ˆ");
+            html = html.Replace("=89", "‰");
 
             html = html.Replace("=8A", "Š");
             html = html.Replace("=8B", "‹");
@@ -542,16 +542,16 @@ namespace DorreRen
             html = html.Replace("=8F", "\u008F");
 
             // HTML codes 90-99
-            html = html.Replace("90=", "\u0090");
-            html = html.Replace("91=", "‘");
-            html = html.Replace("92=", "’");
-            html = html.Replace("93=", "“");
-            html = html.Replace("94=", "”");
-            html = html.Replace("95=", "•");
-            html = html.Replace("96=", "–");
-            html = html.Replace("97=", "—");
-            html = html.Replace("98=", "˜");
-            html = html.Replace("99=", "™");
+            html = html.Replace("=90", "\u0090");
+            html = html.Replace("=91", "‘");
+            html = html.Replace("=92", "’");
+            html = html.Replace("=93", "“");
+            html = html.Replace("=94", "”");
+            html = html.Replace("=95", "•");
+            html = html.Replace("=96", "–");
+            html = html.Replace("=97", "—");
+            html = html.Replace("=98", "˜");
+            html = html.Replace("=99", "™");
 
             html = html.Replace("=9A", "š");
             html = html.Replace("=9B", "›");
@@ -1560,7 +1560,7 @@ namespace DorreRen
                                 }
                                 try
                                 {
-                                    _parsedObj = DateTime.ParseExact(parsedvalue, "yyyyMMdd hhmmss", null);
+                                    _parsedObj = DateTime.ParseExact(parsedvalue, "yyyyMMdd HHmmss", null);
                                 }
                                 catch
                                 {
@@ -1576,7 +1576,7 @@ namespace DorreRen
                                         }
                                     }
                                 }
-                                temp = _parsedObj.ToString();
+                                temp = _parsedObj == default(DateTime) ? "" : _parsedObj.ToString();
                             }
                             else
                             {

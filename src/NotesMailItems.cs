@@ -279,7 +279,7 @@ namespace DorreRen
                                 {
                                     // Hierarchical names are cut down to their first component
                                     // before parsing. The split drops everything from the first
-                                    // "OU=", "/O=" or "/C=", so "CN=Ann/O=Y" gives "Ann/".
+                                    // "/OU=", "/O=" or "/C=", so "CN=Ann/OU=X/O=Y" gives "Ann".
                                     if (!string.IsNullOrEmpty(valueofElements) && valueofElements.ToLower().Contains("cn="))
                                     {
                                         if (translate_cn_smtp)
@@ -288,7 +288,7 @@ namespace DorreRen
                                         }
                                         valueofElements = valueofElements.Replace("CN=", "");
                                         valueofElements = valueofElements.Replace("cn=", "");
-                                        valueofElements = valueofElements.Split(new string[] { "OU=", "OU=", "/O=", "/C=" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
+                                        valueofElements = valueofElements.Split(new string[] { "/OU=", "OU=", "/O=", "/C=" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
                                     }
                                     // MailAddress throws on anything that is not an address,
                                     // including most plain names. When it does, the catch below
@@ -507,20 +507,17 @@ namespace DorreRen
                                     }
 
                                     // This is a depth-first walk: the child first, then the next
-                                    // sibling, then the parent's next sibling. It climbs only one
-                                    // level, so the walk ends at a nested part that is the last
-                                    // child at two or more levels.
+                                    // sibling, then the next sibling of the nearest ancestor that
+                                    // has one.
                                     sibilingEntity = ChildEntity.GetFirstChildEntity();
                                     if (sibilingEntity == null)
                                     {
                                         sibilingEntity = ChildEntity.GetNextSibling();
-                                        if (sibilingEntity == null)
+                                        NotesMIMEEntity parentEntity = ChildEntity.GetParentEntity();
+                                        while (sibilingEntity == null && parentEntity != null)
                                         {
-                                            sibilingEntity = ChildEntity.GetParentEntity();
-                                            if (sibilingEntity != null)
-                                            {
-                                                sibilingEntity = sibilingEntity.GetNextSibling();
-                                            }
+                                            sibilingEntity = parentEntity.GetNextSibling();
+                                            parentEntity = parentEntity.GetParentEntity();
                                         }
                                     }
                                     ChildEntity = sibilingEntity;
@@ -580,11 +577,11 @@ namespace DorreRen
                         {
 
                             // This step runs even when MIME parts were found. The text body is
-                            // replaced with the item's Values.ToString(), and the MIME text
-                            // gathered above is discarded.
+                            // replaced with the item's text: the plain text of a rich text or
+                            // MIME item, or the lines of a text item's values.
                             if (nitemBody.Values != null)
                             {
-                                nsf.TextBody = nitemBody.Values.ToString();
+                                nsf.TextBody = nitemBody.Values is object[] ? string.Join("\r\n", (object[])nitemBody.Values) : nitemBody.Values.ToString();
                             }
                             
                                 // RemoveHexCode passes null through, so an empty HTML body stays
@@ -599,7 +596,7 @@ namespace DorreRen
                             {
                                 if (nitemBody.Values != null)
                                 {
-                                    nsf.TextBody = nitemBody.Values.ToString();
+                                    nsf.TextBody = nitemBody.Values is object[] ? string.Join("\r\n", (object[])nitemBody.Values) : nitemBody.Values.ToString();
                                 }
                             }
                         }
@@ -800,7 +797,8 @@ namespace DorreRen
         {
             if (messageText != null)
             {
-                messageText = messageText.Replace("=3D", "=");
+                // A UTF-8 sequence of two to four bytes becomes its character.
+                messageText = Regex.Replace(messageText, "=[C-F][0-9A-F](=[89AB][0-9A-F]){1,3}", m => Encoding.UTF8.GetString(m.Value.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries).Select(h => Convert.ToByte(h, 16)).ToArray()));
                 messageText = messageText.Replace("=20", " ");
                 messageText = messageText.Replace("=21", "!");
                 messageText = messageText.Replace("=22", "\"");
@@ -947,12 +945,14 @@ namespace DorreRen
                 messageText = messageText.Replace("=1D", "");
                 messageText = messageText.Replace("=1E", "");
                 messageText = messageText.Replace("=1F", "");
-                // A soft line break ("=" followed by CRLF) becomes a plain newline. Then the
+                // A soft line break ("=" followed by CRLF) joins the lines. Then the
                 // remaining CRLF pairs are normalised to '\n'.
-                messageText = messageText.Replace("=\r\n", "\n");
+                messageText = messageText.Replace("=\r\n", "");
                 messageText = messageText.Replace("\r\n", "\n");
                 messageText = messageText.Replace("= 0A", "");
                 messageText = messageText.Replace("=0A", "");
+                // The equals sign comes last, so that it never joins the digits after it.
+                messageText = messageText.Replace("=3D", "=");
             }
 
             return messageText;
@@ -1078,6 +1078,7 @@ namespace DorreRen
             }
             mapicalendar.Save(eml_path, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
             MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(eml_path);
+            File.Delete(eml_path);
             return message_;
         }
         /// <summary>
@@ -1189,7 +1190,8 @@ namespace DorreRen
                         if (!string.IsNullOrEmpty(Location))
                         {
                             // HomeAddress.Address is assigned three times, from Location,
-                            // HomeAddress and then MailAddress. The last non-empty one wins.
+                            // HomeAddress and then MailAddress. The last non-empty one wins, but
+                            // MailAddress only fills a home address that is still empty.
                             mapicalendar.PhysicalAddresses.HomeAddress.Address = Location;
                         }
                     }
@@ -1240,7 +1242,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(CellPhoneNumber))
                         {
-                            mapicalendar.Telephones.CarTelephoneNumber = CellPhoneNumber;
+                            mapicalendar.Telephones.MobileTelephoneNumber = CellPhoneNumber;
                         }
                     }
                     catch { }
@@ -1489,7 +1491,7 @@ namespace DorreRen
                     catch { }
                     try
                     {
-                        if (!string.IsNullOrEmpty(Email1))
+                        if (!string.IsNullOrEmpty(Email1) && string.IsNullOrEmpty(mapicalendar.PhysicalAddresses.HomeAddress.Address))
                         {
                             mapicalendar.PhysicalAddresses.HomeAddress.Address = Email1;
                         }
@@ -1526,6 +1528,7 @@ namespace DorreRen
             {
                 mapicalendar.Save(eml_path, ContactSaveFormat.Msg);
                 MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(eml_path);
+                File.Delete(eml_path);
                 return message_;
             }
             catch {
@@ -1592,6 +1595,7 @@ namespace DorreRen
             }
             mapicalendar.Save(eml_path, TaskSaveFormat.Msg);
             MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(eml_path);
+            File.Delete(eml_path);
             return message_;
         }
         /// <summary>
@@ -1675,7 +1679,7 @@ namespace DorreRen
             {
                 tempPath = Path.GetTempPath();
             }
-            MapiMessage message_ = new MapiMessage();
+            MapiMessage message_ = null;
             // The file name comes from a random 32-bit hex value. Two entries could, rarely, get
             // the same name and write over each other's file.
             string eml_path = PathCombine(tempPath,GetFormNumber() + ".eml");
@@ -1711,10 +1715,9 @@ namespace DorreRen
                         {
                             emldate = ConvertToDisplayString(doc.GetItemValue("PostedDate"));
                         }
-                        // IndexOf is case-sensitive here, so only folder names containing
-                        // "Contact" with a capital C take the contact path. Every other test below
-                        // lower-cases the name first. FolderName must be set before this call.
-                        if (FolderName.IndexOf("Contact") != -1)
+                        // Like every other test below, this one lower-cases the name first.
+                        // FolderName must be set before this call.
+                        if (FolderName.ToLower().Contains("contact"))
                         {
                             // For contacts the "From" address comes from the name items. ShortName
                             // is tried first, then FirstName, then LastName. GetNSFEMails returns
@@ -1781,8 +1784,11 @@ namespace DorreRen
                         // File.Exists check below skips the whole body and type step.
                         createeml(eml_path, emlfrom, emlto, emlbcc, emailcc, emldate, subject, receievedMeta);
                     }
-                    // This line runs outside the doc null check above, so doc must be non-null
-                    // from here on.
+                    // A category or total row has no document, and no message is made of it.
+                    if (doc == null)
+                    {
+                        return null;
+                    }
                     if (doc.HasEmbedded)
                     {
                         foreach (NotesItem embeditem in doc.Items as object[])
@@ -1853,12 +1859,13 @@ namespace DorreRen
                     if (System.IO.File.Exists(eml_path))
                     {
                         mailMessage = MailMessage.Load(eml_path);
+                        File.Delete(eml_path);
                         if (mailMessage != null)
                         {
                             // For contacts, tasks, calendar and meetings the body is a generated
                             // list of "Name: value" lines for every non-empty item. The document
                             // body is not used there.
-                            if (FolderName.IndexOf("Contact") != -1)
+                            if (FolderName.ToLower().Contains("contact"))
                             {
                                 string bodyText_ = "";
                                 foreach (NItems item in appointmentInfoData)
@@ -2054,6 +2061,7 @@ namespace DorreRen
                                             if (System.IO.File.Exists(att.filepath))
                                             {
                                                 Byte[] data = System.IO.File.ReadAllBytes(att.filepath);
+                                                File.Delete(att.filepath);
                                                 message_.Attachments.Add(att.fileName, data);
                                             }
                                         }
@@ -2066,9 +2074,13 @@ namespace DorreRen
                         }
                     }
                     // Both times come from the Date header that createeml wrote. That header is
-                    // left unset when the date string fails to parse.
-                    message_.DeliveryTime = mailMessage.Date;
-                    message_.ClientSubmitTime = mailMessage.Date;
+                    // left unset when the date string fails to parse. With no header file, or a
+                    // contact that could not be saved, there is no message and null is returned.
+                    if (message_ != null)
+                    {
+                        message_.DeliveryTime = mailMessage.Date;
+                        message_.ClientSubmitTime = mailMessage.Date;
+                    }
                 }
             }
             return message_;
@@ -2115,7 +2127,7 @@ namespace DorreRen
                             {
                                 emldate = ConvertToDisplayString(doc.GetItemValue("PostedDate"));
                             }
-                            if (FolderName.IndexOf("Contact") != -1)
+                            if (FolderName.ToLower().Contains("contact"))
                             {
                                 // The type strings differ: contacts and notes use "IPM." and the
                                 // other kinds use "IPF.". The returned message is still always
@@ -2241,6 +2253,7 @@ namespace DorreRen
                         if (System.IO.File.Exists(eml_path))
                         {
                             mailMessage = MailMessage.Load(eml_path);
+                            File.Delete(eml_path);
                             if (mailMessage != null)
                             {
                                 message_ = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage);

@@ -81,5 +81,12 @@ namespace DorreRen.Tests
             Assert.Equal("<img src=\"data:image/png;base64,EF\">", ToHtml("<picture><other>EF</other></picture>"));
             Assert.Equal("<tr>r</tr><td>c</td>", ToHtml("<tablerow>r</tablerow><tablecell>c</tablecell>"));
         }
+
+        [Fact]
+        public void DatesKeepTheirTimeAndPercentagesStay()
+        {
+            Assert.Equal(new DateTime(2024, 1, 31, 14, 25, 30), DateTime.Parse(new DXLReader().ParseDateTime("20240131T142530,12+01")));
+            Assert.Equal("20% off!", new DXLReader().EntityToUnicode("20% off%21"));
+        }
     }
 }

@@ -151,5 +151,29 @@ namespace DorreRen.Tests
                 Assert.Contains("<b>Location:</b>Room 2", message.BodyHtml);
             }
         }
+
+        [Fact]
+        public void BodiesAreDecodedAndContactAddressesKept()
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder(), "decode.nsf");
+            File.WriteAllText(path, "<database title='d'><view name='($Inbox)'>"
+                                + "<document form='Memo'><item name='Subject'><text>Coded</text></item><item name='Body'><mime>\n"
+                + "Content-Type: text/html; charset=utf-8\nContent-Transfer-Encoding: quoted-printable\n\n"
+                + "&lt;p&gt;x=3D20y caf=C3=A9 long=&#13;\nword&lt;/p&gt;</mime></item></document></view>"
+                + "<view name='($Contacts)'><document form='Person'><item name='LastName'><text>Fox</text></item>"
+                + "<item name='HomeAddress'><text>7 Elm Road</text></item><item name='MailAddress'><text>fox@example.test</text></item>"
+                + "</document></view></database>");
+            using (var main = TestEnvironment.OpenSample())
+            {
+                main.sourceFileListData.Clear();
+                main.AddFiles(new[] { path });
+                string html = Build(main, "($Inbox)", 1).BodyHtml;
+                Assert.Contains("x=20y", html);
+                Assert.Contains("caf\u00e9", html);
+                Assert.Contains("longword", html);
+                var contact = (MapiContact)Build(main, "($Contacts)", 1).ToMapiMessageItem();
+                Assert.Equal("7 Elm Road", contact.PhysicalAddresses.HomeAddress.Address);
+            }
+        }
     }
 }
