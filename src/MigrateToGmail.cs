@@ -156,14 +156,15 @@ namespace DorreRen
             this.Close();
         }
         /// <summary>
-        /// Runs LoadData on a BackgroundWorker so the dialog stays responsive; LoadData itself
-        /// disables the controls once it starts.
+        /// Runs LoadData on a BackgroundWorker so the dialog stays responsive. The button is
+        /// disabled before the worker starts, so a second click starts no second run; LoadData
+        /// enables it again at its end.
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
             try
             {
-
+                this.buttonMigration.Enabled = false;
                 BackgroundWorker backgroundWorker = new BackgroundWorker();
                 backgroundWorker.DoWork += LoadData;
                 backgroundWorker.RunWorkerAsync();
@@ -462,6 +463,8 @@ namespace DorreRen
         /// </summary>
         private void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
+            // A cancel ends the run it was given in, not the next one.
+            cancel_process = false;
             // The checkbox is read and the controls changed on the UI thread. From the worker,
             // InvokeRequired is true; the else branch covers a direct call.
             if (this.buttonMigration.InvokeRequired)
@@ -583,13 +586,15 @@ namespace DorreRen
 
                                                                 // Selecting sets imapclientservices.CurrentFolder,
                                                                 // the folder ImportMailItems appends to. A failure
-                                                                // here is only written to the console.
+                                                                // is written to the console and the folder is
+                                                                // skipped, so nothing lands in the previous one.
                                                                 imapclientservices.SelectFolder(CurrentFolder.Name);
                                                                 imapclientservices.SubscribeFolder(imapclientservices.CurrentFolder.Name);
                                                         }
                                                         catch (Exception ex)
                                                         {
                                                             Console.WriteLine(ex.Message);
+                                                            continue;
                                                         }
                                                         try
                                                         {
@@ -672,8 +677,8 @@ namespace DorreRen
                                                                             {
                                                                                 // saved_message_count is set to the loop index, not
                                                                                 // a running total, once the import call returns.
-                                                                                // Import errors are caught inside that call, so the
-                                                                                // count advances either way.
+                                                                                // A failed upload throws out of that call, so the
+                                                                                // count does not advance for it.
                                                                                 ImportOffice365Server(message.MessageClass, message);
                                                                                 tempLog.saved_message_count = i;
                                                                                 if (this.buttonMigration.InvokeRequired)
@@ -798,6 +803,7 @@ namespace DorreRen
                     buttonCancel.Text = "Exit";
                     linkLabel4.Enabled = true;
                     this.objectListView1.Enabled = true;
+                    this.buttonMigration.Enabled = true;
                 }));
             }
             else
@@ -805,11 +811,12 @@ namespace DorreRen
                 buttonCancel.Text = "Exit";
                 linkLabel4.Enabled = true;
                 this.objectListView1.Enabled = true;
+                this.buttonMigration.Enabled = true;
             }
         }
         /// <summary>
         /// Both branches call ImportMailItems, so every message class is uploaded the same way; the
-        /// only gate is a non-null CurrentFolder.
+        /// only gate is a non-null CurrentFolder. A failed upload throws to the caller.
         /// </summary>
         private void ImportOffice365Server(string itemType, MapiMessage message)
         {
@@ -830,17 +837,19 @@ namespace DorreRen
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>
         /// Saves the message as EML under tempPath with a random name, appends that file to the
-        /// selected IMAP folder, then deletes the file. The delete runs only after a successful
-        /// append.
+        /// selected IMAP folder, then deletes the file, whether or not the append succeeded. A
+        /// failed save or append throws to the caller.
         /// </summary>
         private void ImportMailItems(MapiMessage message)
         {
@@ -851,15 +860,16 @@ namespace DorreRen
                 try
                 {
                     imapclientservices.AppendMessage(imapclientservices.CurrentFolder.Name, randmFilename);
-                    File.Delete(randmFilename); // Delete the temporary file
                 }
-                catch (Exception)
+                finally
                 {
+                    File.Delete(randmFilename); // Delete the temporary file
                 }
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
         /// <summary>
