@@ -883,13 +883,18 @@ namespace DorreRen
                             }
 
                             var this_account = _publicClientApp.GetAccountsAsync().Result;
-                            // The flag is lowered only after the token calls have returned.
+                            // The flag is lowered once the token calls have returned, and in the
+                            // finally below when they fail, so a caller polling it goes on.
                             this.ews_refresh = false;
                         }
 
                         catch (MsalException msalEx)
                         {
                             MessageBox.Show("Error acquiring access token: " + msalEx.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
+                        finally
+                        {
+                            this.ews_refresh = false;
                         }
                         try
                         {
@@ -2051,6 +2056,7 @@ namespace DorreRen
                     buttonCancel.Text = "Exit";
                     linkLabel4.Enabled = true;
                     this.objectListView1.Enabled = true;
+                    buttonMigration.Enabled = true;
                 });
             }
             else
@@ -2058,15 +2064,15 @@ namespace DorreRen
                 buttonCancel.Text = "Exit";
                 linkLabel4.Enabled = true;
                 this.objectListView1.Enabled = true;
-
+                buttonMigration.Enabled = true;
             }
 
         }
 
         /// <summary>
-        /// The button text picks the action: "Import Now" starts a background worker running
-        /// LoadData, and any other text closes the form. The worker disables the button
-        /// while each source runs.
+        /// The button text picks the action: "Import Now" disables the button and starts a
+        /// background worker running LoadData, and any other text closes the form. The worker
+        /// enables the button again at its end.
         /// </summary>
         private void buttonMigration_Click(object sender, EventArgs e)
         {
@@ -2076,6 +2082,7 @@ namespace DorreRen
                 {
                     // BackgroundWorker runs DoWork on a thread-pool thread, which is why the
                     // worker wraps every control access in Invoke.
+                    buttonMigration.Enabled = false;
                     BackgroundWorker bgWorker = new BackgroundWorker();
                     bgWorker.DoWork += new DoWorkEventHandler(LoadData);
                     bgWorker.RunWorkerAsync();

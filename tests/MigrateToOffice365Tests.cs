@@ -122,5 +122,36 @@ namespace DorreRen.Tests
             Assert.Equal("Quarterly report--IPM.Note", log[0].ItemsSubject);
             Assert.Equal("Upload From (sample.nsf ==To=> " + mailbox + ")", log[0].comments);
         }
+
+        [Fact]
+        public void AFailedSignInEndsTheRun()
+        {
+            bool waitedOn = false;
+            var deadline = DateTime.Now.AddSeconds(20);
+            using (var closer = new Timer { Interval = 200 })
+            {
+                Migrate(new[] { "($Sent)" }, (main, dialog) =>
+                {
+                    dialog._access_paramiter = new AccessParameters { ClientId = "not-registered", TenantId = "common" };
+                    closer.Tick += (s, e) =>
+                    {
+                        // the user closes each error message
+                        foreach (var box in Application.OpenForms.OfType<Form>().Where(f => !(f is MainForm) && !(f is MigrateToOffice365)).ToList())
+                        {
+                            box.Close();
+                        }
+                        // a run still waiting for the sign-in is let go, and the test fails
+                        if (DateTime.Now > deadline)
+                        {
+                            waitedOn = true;
+                            typeof(MigrateToOffice365).GetField("ews_refresh", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, false);
+                        }
+                    };
+                    closer.Start();
+                });
+            }
+            Assert.False(waitedOn);
+            Assert.Empty(Files("ann.lee@contoso.test", "Sent"));
+        }
     }
 }
