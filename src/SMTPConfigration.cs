@@ -30,6 +30,11 @@ namespace DorreRen
         /// Set in button2_Click and read by the upload worker.
         /// </summary>
         string csvPath = "";
+        /// <summary>
+        /// Held while nscnList is read or changed, and while the database is written, by the scan
+        /// worker, the upload worker and the edits.
+        /// </summary>
+        readonly object nscnLock = new object();
         public SMTPConfigration()
         {
 
@@ -65,34 +70,37 @@ namespace DorreRen
         /// <summary>
         /// Adds a CN address to the in-memory list, the database and the view, unless an entry with
         /// the same cn_address already exists. The match is exact and case-sensitive. This runs on
-        /// the scan worker thread, so the view update is marshalled through button2, which belongs
-        /// to the UI thread.
+        /// the scan worker thread, so the view update is posted through button2, which belongs
+        /// to the UI thread; it is not waited for, as the UI thread may be waiting for nscnLock.
         /// </summary>
         private void checkCNDB(NSSMTPCN data)
         {
-            bool isExit = false;
-            foreach (NSSMTPCN row in nscnList)
+            lock (nscnLock)
             {
-                if (row.cn_address == data.cn_address)
+                bool isExit = false;
+                foreach (NSSMTPCN row in nscnList)
                 {
-                    isExit = true;
-                    break;
+                    if (row.cn_address == data.cn_address)
+                    {
+                        isExit = true;
+                        break;
+                    }
                 }
-            }
-            if (!isExit)
-            {
-                nscnList.Add(data);
-                sqldata.AddCNSMTP(data);
-                if (button2.InvokeRequired)
+                if (!isExit)
                 {
-                    button2.Invoke((MethodInvoker)delegate ()
+                    nscnList.Add(data);
+                    sqldata.AddCNSMTP(data);
+                    if (button2.InvokeRequired)
+                    {
+                        button2.BeginInvoke((MethodInvoker)delegate ()
+                        {
+                            objectListView1.AddObject(data);
+                        });
+                    }
+                    else
                     {
                         objectListView1.AddObject(data);
-                    });
-                }
-                else
-                {
-                    objectListView1.AddObject(data);
+                    }
                 }
             }
         }
@@ -216,7 +224,10 @@ namespace DorreRen
                     }
                 }
                 // Reloads from the database so the view shows what was stored.
-                nscnList = sqldata.GetSTMPCNList();
+                lock (nscnLock)
+                {
+                    nscnList = sqldata.GetSTMPCNList();
+                }
                 if (button2.InvokeRequired)
                 {
                     button2.Invoke((MethodInvoker)delegate ()
@@ -354,12 +365,22 @@ namespace DorreRen
         {
             if (nscnList.Count > 0)
             {
-                foreach (NSSMTPCN row in nscnList)
+                // The rows are walked in a copy and stored under nscnLock; the redraw waits for
+                // the UI thread, so it runs outside the lock.
+                NSSMTPCN[] rows;
+                lock (nscnLock)
+                {
+                    rows = nscnList.ToArray();
+                }
+                foreach (NSSMTPCN row in rows)
                 {
                     if (row.cn_address == source)
                     {
                         row.smtp_address = destination;
-                        sqldata.EditCNSMTP(row);
+                        lock (nscnLock)
+                        {
+                            sqldata.EditCNSMTP(row);
+                        }
                         objectListView1.RefreshObject(row);
                     }
                 }
@@ -491,7 +512,10 @@ namespace DorreRen
                 // The file name is fixed, so a second export to the same folder appends to the
                 // earlier file.
                 folderName = Path.Combine(folderName, "cn_smtp_list.csv");
-                ExportCsv(nscnList, folderName);
+                lock (nscnLock)
+                {
+                    ExportCsv(nscnList, folderName);
+                }
                 if (File.Exists(folderName))
                 {
                     // Opens the file with the program Windows associates with .csv.

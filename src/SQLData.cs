@@ -45,6 +45,7 @@ namespace DorreRen
             }
             catch (Exception ex)
             {
+                sqlite_conn = null;
 
             }
         }
@@ -102,7 +103,7 @@ namespace DorreRen
                     {
                         command.Parameters.AddWithValue("@smtp_address", data.smtp_address);
                         command.Parameters.AddWithValue("@cn_address", data.cn_address);
-                        command.ExecuteReader();
+                        command.ExecuteNonQuery();
                     }
                 }
 
@@ -138,7 +139,7 @@ namespace DorreRen
                         {
                             command.Parameters.AddWithValue("@smtp_address", data.smtp_address);
                             command.Parameters.AddWithValue("@cn_address", data.cn_address);
-                            command.ExecuteReader();
+                            command.ExecuteNonQuery();
                         }
                     }
                 }

@@ -75,5 +75,30 @@ namespace DorreRen.Tests
             Assert.Equal(new[] { "CN=Bob \"B\" Smith/O=Acme", "" }, read[2]);
             Assert.Equal(3, read.Count);
         }
+
+        [Fact]
+        public void AnEditDuringTheScanLosesNoRow()
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder(), "many.nsf");
+            File.WriteAllText(path, "<database title='m'><view name='($Inbox)'>"
+                + string.Concat(Enumerable.Range(1, 300).Select(n => "<document form='Memo'><item name='From'><text>CN=User " + n + "/O=Acme</text></item></document>"))
+                + "</view></database>");
+            using (var main = TestEnvironment.OpenSample())
+            {
+                main.sourceFileListData.Clear();
+                main.AddFiles(new[] { path });
+                using (var dialog = OpenDialog(main))
+                {
+                    var scan = new System.Threading.Thread(() => dialog.LoadData(null, null));
+                    scan.Start();
+                    while (scan.IsAlive)
+                    {
+                        dialog.ChangeMappingField("CN=User 1/O=Acme", "user1@acme.test");
+                    }
+                    Assert.Equal(300, dialog.nscnList.Count);
+                    Assert.Equal(300, main.sqldata.GetSTMPCNList().Count);
+                }
+            }
+        }
     }
 }
