@@ -2286,9 +2286,9 @@ namespace DorreRen
                                                         string lastfolder = PathCombine(destinationPath, DestinationStoreName);
 
                                                         lastfolder = PathCombine(lastfolder, GetValidFileName(oFolder));
-                                                        while (lastfolder.Contains("\\\\"))
+                                                        while (lastfolder.IndexOf("\\\\", 1) != -1)
                                                         {
-                                                            lastfolder = lastfolder.Replace("\\\\", "");
+                                                            lastfolder = lastfolder.Substring(0, 1) + lastfolder.Substring(1).Replace("\\\\", "");
                                                         }
 
 
@@ -2733,9 +2733,9 @@ namespace DorreRen
                                                         {
                                                             lastfolder = PathCombine(lastfolder, GetValidFileName(oFolder));
 
-                                                            while (lastfolder.Contains("\\\\"))
+                                                            while (lastfolder.IndexOf("\\\\", 1) != -1)
                                                             {
-                                                                lastfolder = lastfolder.Replace("\\\\", "");
+                                                                lastfolder = lastfolder.Substring(0, 1) + lastfolder.Substring(1).Replace("\\\\", "");
                                                             }
 
                                                             // Windows also treats '/' as a separator, so a slash
@@ -2955,9 +2955,9 @@ namespace DorreRen
                                                     {
                                                         var lastfolder = PathCombine(destinationPath, DestinationStoreName);
                                                         lastfolder = PathCombine(lastfolder, GetValidFileName(oFolder));
-                                                        while (lastfolder.Contains("\\\\"))
+                                                        while (lastfolder.IndexOf("\\\\", 1) != -1)
                                                         {
-                                                            lastfolder = lastfolder.Replace("\\\\", "");
+                                                            lastfolder = lastfolder.Substring(0, 1) + lastfolder.Substring(1).Replace("\\\\", "");
                                                         }
 
                                                         lastfolder = lastfolder.Replace("/", System.IO.Path.DirectorySeparatorChar == '/' ? "/" : " ");
@@ -3101,7 +3101,9 @@ namespace DorreRen
                                             }
                                         }
                                     }
-                                    if (checkBoxMerge.Checked == true)
+                                    // DXL writes no merged file, so jb stays empty and there is no
+                                    // writer of its own to close.
+                                    if (checkBoxMerge.Checked == true && !string.IsNullOrEmpty(jb))
                                     {
                                         sw.Dispose();
                                         System.IO.FileInfo file = new System.IO.FileInfo(jb);
@@ -3211,7 +3213,8 @@ namespace DorreRen
         /// <summary>
         /// Writes one message to an XML file at xmlpath, as an &lt;emails&gt; element with
         /// elementCount 1 and a single &lt;email&gt; inside. Each attachment's data is written
-        /// under AttachmentLocation in a file named after the current time (yyyyMMddHHmmss). Its
+        /// under AttachmentLocation in a file named after the current time (yyyyMMddHHmmss) and its
+        /// position among the attachments (_0, _1, ...). Its
         /// URL is stored relative to tempsetinationPath, with "\Local" turned into "Local". A null
         /// message writes nothing.
         /// </summary>
@@ -3223,7 +3226,7 @@ namespace DorreRen
                 settings.Indent = true;
                 settings.OmitXmlDeclaration = true;
                 settings.NewLineOnAttributes = true;
-                XmlTextWriter textWritter = new XmlTextWriter(xmlpath, null);
+                using XmlTextWriter textWritter = new XmlTextWriter(xmlpath, null);
                 textWritter.WriteStartElement("emails");
                 // xml:space="preserve" is set on every element so that readers keep body and
                 // subject whitespace as written.
@@ -3244,7 +3247,7 @@ namespace DorreRen
 
                     foreach (Aspose.Email.Mapi.MapiAttachment item in message.Attachments)
                     {
-                        string oPath = DateTime.Now.ToString("yyyyMMddHHmmss");
+                        string oPath = DateTime.Now.ToString("yyyyMMddHHmmss") + "_" + message.Attachments.IndexOf(item);
 
                         string savePath = AttachmentLocation + "\\" + oPath;
 
@@ -3281,7 +3284,7 @@ namespace DorreRen
                 textWritter.WriteEndElement();
                 textWritter.WriteStartElement("OPFMessageCopyGetFlagStatus");
                 textWritter.WriteAttributeString("xml", "space", null, "preserve");
-                if (message.Flags == MapiMessageFlags.MfRead)
+                if ((message.Flags & MapiMessageFlags.MfRead) == MapiMessageFlags.MfRead)
                 {
                     textWritter.WriteString("1");
                 }
@@ -3383,7 +3386,7 @@ namespace DorreRen
                 textWritter.WriteEndElement();
                 textWritter.WriteStartElement("OPFMessageGetIsRead");
                 textWritter.WriteAttributeString("xml", "space", null, "preserve");
-                if (message.Flags == MapiMessageFlags.MfRead)
+                if ((message.Flags & MapiMessageFlags.MfRead) == MapiMessageFlags.MfRead)
                 {
                     textWritter.WriteString("1");
                 }
@@ -3472,16 +3475,16 @@ namespace DorreRen
 
         /// <summary>
         /// Creates or overwrites _FileName and writes the bytes; a null array leaves an empty file.
-        /// Doubled backslashes are removed from the name first, the same way as in initFolder. Any
-        /// error returns false.
+        /// Doubled backslashes are removed from the name first, the same way as in initFolder, but
+        /// a leading pair (a network share) stays. Any error returns false.
         /// </summary>
         public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
         {
             try
             {
-                while (_FileName.Contains("\\\\"))
+                while (_FileName.IndexOf("\\\\", 1) != -1)
                 {
-                    _FileName = _FileName.Replace("\\\\", "");
+                    _FileName = _FileName.Substring(0, 1) + _FileName.Substring(1).Replace("\\\\", "");
                 }
                 System.IO.FileStream _FileStream =
                    new System.IO.FileStream(_FileName, System.IO.FileMode.Create,

@@ -228,5 +228,23 @@ namespace DorreRen.Tests
                 }
             }
         }
+
+        [Fact]
+        public void EachAttachmentOfAMessageXmlKeepsItsOwnFile()
+        {
+            using (var main = TestEnvironment.OpenSample())
+            using (var dialog = new ExportData())
+            {
+                var message = NotesMailItemsTests.Build(main, "($Inbox)", 2);
+                message.Attachments.Add("second.txt", Encoding.UTF8.GetBytes("second file"));
+                string folder = TestEnvironment.NewFolder();
+                typeof(ExportData).GetMethod("CreateOLMMessageXML", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(dialog, new object[] { Path.Combine(folder, "m.xml"), message, folder, folder });
+                var saved = Directory.GetFiles(folder).Where(f => !f.EndsWith(".xml")).Select(File.ReadAllText).ToList();
+                Assert.Equal(2, saved.Count);
+                Assert.Contains(saved, t => t.StartsWith("Minutes of the meeting"));
+                Assert.Contains("second file", saved);
+            }
+        }
     }
 }
