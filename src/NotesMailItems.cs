@@ -1669,7 +1669,7 @@ namespace DorreRen
         /// Builds a MapiMessage from one view entry. A MIME header file with addresses, subject,
         /// date and Received lines is written to a temp .eml first. Attachments are extracted next
         /// to it. The result then becomes a contact, task, appointment or note, picked by the words
-        /// in FolderName.
+        /// in FolderName. A row without a document, or one no message could be made of, gives null.
         /// </summary>
         public MapiMessage CreateMapiMessage(NotesViewEntry viewEntry)
         {
