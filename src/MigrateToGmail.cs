@@ -102,7 +102,7 @@ namespace DorreRen
         PersonalStorage personalStorage;
         PersonalStorage pst;
         /// <summary>
-        /// Destination folder for the folder LoadData is working on; ImportOffice365Server does
+        /// Destination folder for the folder LoadData is working on; ImportImapServer does
         /// nothing while it is null.
         /// </summary>
         ImapFolderInfo CurrentFolder;
@@ -146,7 +146,7 @@ namespace DorreRen
         /// click only raises cancel_process, which LoadData checks before each folder and each
         /// message. Otherwise the click closes the dialog.
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             if (buttonCancel.Text == "Cancel")
             {
@@ -160,7 +160,7 @@ namespace DorreRen
         /// disabled before the worker starts, so a second click starts no second run; LoadData
         /// enables it again at its end.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonMigration_Click(object sender, EventArgs e)
         {
             try
             {
@@ -671,7 +671,7 @@ namespace DorreRen
                                                                         try
                                                                         {
                                                                             entry = view_entries.GetNthEntry(i);
-                                                                                    MapiMessage message = ((NotesMailItems)notesMailItems).CreateMapiMessage(entry);
+                                                                                    MapiMessage message = notesMailItems.CreateMapiMessage(entry);
 
                                                                             if (message != null)
                                                                             {
@@ -679,7 +679,7 @@ namespace DorreRen
                                                                                 // a running total, once the import call returns.
                                                                                 // A failed upload throws out of that call, so the
                                                                                 // count does not advance for it.
-                                                                                ImportOffice365Server(message.MessageClass, message);
+                                                                                ImportImapServer(message.MessageClass, message);
                                                                                 tempLog.saved_message_count = i;
                                                                                 if (this.buttonMigration.InvokeRequired)
                                                                                 {
@@ -818,7 +818,7 @@ namespace DorreRen
         /// Both branches call ImportMailItems, so every message class is uploaded the same way; the
         /// only gate is a non-null CurrentFolder. A failed upload throws to the caller.
         /// </summary>
-        private void ImportOffice365Server(string itemType, MapiMessage message)
+        private void ImportImapServer(string itemType, MapiMessage message)
         {
             try
             {
@@ -1142,7 +1142,7 @@ namespace DorreRen
             this.buttonCancel.TabIndex = 68;
             this.buttonCancel.Text = "Exit";
             this.buttonCancel.UseVisualStyleBackColor = false;
-            this.buttonCancel.Click += new EventHandler(this.button2_Click);
+            this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
             // 
             // buttonMigration
             // 
@@ -1156,7 +1156,7 @@ namespace DorreRen
             this.buttonMigration.TabIndex = 67;
             this.buttonMigration.Text = "Import Now";
             this.buttonMigration.UseVisualStyleBackColor = false;
-            this.buttonMigration.Click += new EventHandler(this.button1_Click);
+            this.buttonMigration.Click += new EventHandler(this.buttonMigration_Click);
             // 
             // panel1
             // 
