@@ -57,7 +57,7 @@ namespace DorreRen
             {
                 if (sqldata != null && sqldata.sqlite_conn != null)
                 {
-                    nscnList = sqldata.GetSTMPCNList();
+                    nscnList = sqldata.GetSMTPCNList();
                     objectListView1.AddObjects(nscnList);
                     buttonLoadCNList_Click(null, null);
                 }
@@ -226,7 +226,7 @@ namespace DorreRen
                 // Reloads from the database so the view shows what was stored.
                 lock (nscnLock)
                 {
-                    nscnList = sqldata.GetSTMPCNList();
+                    nscnList = sqldata.GetSMTPCNList();
                 }
                 if (button2.InvokeRequired)
                 {
@@ -268,7 +268,7 @@ namespace DorreRen
                         {
                             if (row != null)
                             {
-                                NotesDatabase mails = (NotesDatabase)row.notesDatabase;
+                                NotesDatabase mails = row.notesDatabase;
                                 if (mails != null)
                                 {
                                     var documents = mails.AllDocuments;
@@ -407,8 +407,8 @@ namespace DorreRen
                 {
                     // Relies on SMTPADDRESS being column 0 and CNADDRESS column 1 in the
                     // designer's Columns order.
-                    smtp_address = ((ListViewItem)objectListView1.SelectedItem).Text.ToString();
-                    cn_address = ((ListViewItem)objectListView1.SelectedItem).SubItems[1].Text.ToString();
+                    smtp_address = objectListView1.SelectedItem.Text;
+                    cn_address = objectListView1.SelectedItem.SubItems[1].Text;
 
 
                     if (cn_address != "" && nscnList.Count > 0)

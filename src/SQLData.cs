@@ -60,7 +60,7 @@ namespace DorreRen
         /// </summary>
         private int sqlRecordCount(NSSMTPCN data)
         {
-            int a = 0;
+            int count = 0;
             string sql = "select * from smtpcnaddess where cn_address=@cn_address";
             try
             {
@@ -74,7 +74,7 @@ namespace DorreRen
                     dt.Load(rdr);
                     if (dt.Rows.Count > 0)
                     {
-                        a = dt.Rows.Count;
+                        count = dt.Rows.Count;
                         dt.Clear();
                     }
                 }
@@ -82,7 +82,7 @@ namespace DorreRen
             catch (Exception ex)
             {
             }
-            return a;
+            return count;
         }
         /// <summary>
         /// The table has no unique constraint, so repeated calls insert repeated rows. Callers
@@ -155,7 +155,7 @@ namespace DorreRen
         /// The result is never null. Without a connection or on error it is an empty list. Database
         /// nulls read as empty strings through ToString.
         /// </summary>
-        public List<NSSMTPCN> GetSTMPCNList()
+        public List<NSSMTPCN> GetSMTPCNList()
         {
             List<NSSMTPCN> nslist = new List<NSSMTPCN>();
             try
@@ -173,11 +173,11 @@ namespace DorreRen
                     }
                     if (dts != null && dts.Rows != null)
                     {
-                        foreach (var row in dts.Rows)
+                        foreach (DataRow row in dts.Rows)
                         {
                             NSSMTPCN sz = new NSSMTPCN();
-                            sz.smtp_address = (row as DataRow)["smtp_address"].ToString();
-                            sz.cn_address = (row as DataRow)["cn_address"].ToString();
+                            sz.smtp_address = row["smtp_address"].ToString();
+                            sz.cn_address = row["cn_address"].ToString();
                             nslist.Add(sz);
                         }
                     }

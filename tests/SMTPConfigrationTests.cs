@@ -15,7 +15,7 @@ namespace DorreRen.Tests
         static SMTPConfigration OpenDialog(MainForm main)
         {
             var dialog = new SMTPConfigration { sourceFileListData = main.sourceFileListData, sqldata = main.sqldata };
-            dialog.nscnList = main.sqldata.GetSTMPCNList();
+            dialog.nscnList = main.sqldata.GetSMTPCNList();
             return dialog;
         }
 
@@ -35,18 +35,18 @@ namespace DorreRen.Tests
             {
                 dialog.LoadData(null, null);
                 dialog.LoadData(null, null);
-                Assert.Equal(new[] { "CN=Ann Lee/O=Acme", "CN=Bob Smith/O=Acme" }, main.sqldata.GetSTMPCNList().Select(r => r.cn_address).OrderBy(c => c));
+                Assert.Equal(new[] { "CN=Ann Lee/O=Acme", "CN=Bob Smith/O=Acme" }, main.sqldata.GetSMTPCNList().Select(r => r.cn_address).OrderBy(c => c));
                 Assert.Equal(2, dialog.nscnList.Count);
 
                 Upload(dialog, "\"cn_address\",\"smtp_address\"\n\"CN=Bob Smith/O=Acme\",\"bob@acme.test\"\n\"CN=Nobody/O=Acme\",\"x@acme.test\"\n");
-                var rows = main.sqldata.GetSTMPCNList();
+                var rows = main.sqldata.GetSMTPCNList();
                 Assert.Equal(2, rows.Count);
                 Assert.Equal("bob@acme.test", rows.Single(r => r.cn_address == "CN=Bob Smith/O=Acme").smtp_address);
                 Assert.Equal("", rows.Single(r => r.cn_address == "CN=Ann Lee/O=Acme").smtp_address);
 
                 // the columns are found by their header names, in any order
                 Upload(dialog, "\"smtp_address\",\"cn_address\"\n\"ann@acme.test\",\"CN=Ann Lee/O=Acme\"\n");
-                Assert.Equal("ann@acme.test", main.sqldata.GetSTMPCNList().Single(r => r.cn_address == "CN=Ann Lee/O=Acme").smtp_address);
+                Assert.Equal("ann@acme.test", main.sqldata.GetSMTPCNList().Single(r => r.cn_address == "CN=Ann Lee/O=Acme").smtp_address);
                 Assert.Equal(2, dialog.Controls.OfType<BrightIdeasSoftware.ObjectListView>().Single().GetItemCount());
             }
         }
@@ -96,7 +96,7 @@ namespace DorreRen.Tests
                         dialog.ChangeMappingField("CN=User 1/O=Acme", "user1@acme.test");
                     }
                     Assert.Equal(300, dialog.nscnList.Count);
-                    Assert.Equal(300, main.sqldata.GetSTMPCNList().Count);
+                    Assert.Equal(300, main.sqldata.GetSMTPCNList().Count);
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace DorreRen.Tests
             sql.EditCNSMTP(new NSSMTPCN { cn_address = "CN=Ann Lee/O=Acme", smtp_address = "ann.lee@acme.test" });
             sql.EditCNSMTP(new NSSMTPCN { cn_address = "CN=Bob/O=Acme", smtp_address = null });
 
-            var rows = sql.GetSTMPCNList();
+            var rows = sql.GetSMTPCNList();
             Assert.Equal(2, rows.Count);
             Assert.Equal("ann.lee@acme.test", rows.Single(r => r.cn_address == "CN=Ann Lee/O=Acme").smtp_address);
             Assert.Equal("", rows.Single(r => r.cn_address == "CN=Bob/O=Acme").smtp_address);
@@ -32,7 +32,7 @@ namespace DorreRen.Tests
         {
             var sql = new SQLData();
             sql.EditCNSMTP(new NSSMTPCN { cn_address = "x" });
-            Assert.Empty(sql.GetSTMPCNList());
+            Assert.Empty(sql.GetSMTPCNList());
             Assert.Null(sql.GetDataTable("select 1"));
         }
     }
