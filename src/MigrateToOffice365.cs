@@ -253,9 +253,8 @@ namespace DorreRen
             objectListView1.AddObjects(sourceFileListData);
             // Only the descendants of each root are added, not the roots themselves, so a root's
             // path never matches in CheckFolderForSave.
-            foreach (var nd in treeView.Nodes)
+            foreach (TreeNode tnd in treeView.Nodes)
             {
-                TreeNode tnd = (TreeNode)nd;
                 BuildTreeNodeList(ListTreeNode, tnd);
             }
         }
@@ -345,8 +344,8 @@ namespace DorreRen
                 {
                     // Column 0 text is the FilePath aspect and sub-item 1 is the Mailbox aspect,
                     // following the column order set in InitializeComponent.
-                    string myListViewItem = objectListView1.SelectedItem.Text.ToString();
-                    string myListViewItemOutlookMapping = objectListView1.SelectedItem.SubItems[1].Text.ToString();
+                    string myListViewItem = objectListView1.SelectedItem.Text;
+                    string myListViewItemOutlookMapping = objectListView1.SelectedItem.SubItems[1].Text;
                     // A non-null szFrmMapping means a dialog is already open, which blocks a
                     // second one from a repeated click or key press.
                     if (myListViewItem != "" && MailBoxList.Count > 0 && szFrmMapping == null)
@@ -753,7 +752,6 @@ namespace DorreRen
             {
                 try
                 {
-                    var TokanTime = _access_paramiter.session_expire_time;
                     TokanStatus = _access_paramiter.currentmailbox + " Tokan Expire Time : " + _access_paramiter.session_expire_time.LocalDateTime.ToString();
                     // Minutes from now to expiry. Example: expiry at 14:25 with now at 14:18 gives
                     // 7, which triggers a refresh, while an expiry at 14:40 gives 22 and leaves
@@ -902,7 +900,7 @@ namespace DorreRen
                             if (_authResult != null)
                             {
                                 _access_paramiter.exservices = new ExchangeService();
-                                // Fixed Exchange Online EWS endpoint; OAuth bearer credentials
+                                // The EWS endpoint from the EwsUrl setting; OAuth bearer credentials
                                 // carry the access token.
                                 _access_paramiter.exservices.Url = new Uri(System.Configuration.ConfigurationManager.AppSettings["EwsUrl"]);
                                 _access_paramiter.exservices.Credentials = new OAuthCredentials(_authResult.AccessToken);
@@ -917,7 +915,7 @@ namespace DorreRen
                                     // Listing the folders under the message root proves the token
                                     // works before the service is handed out. The long timeout is
                                     // applied only when that call succeeds.
-                                    var f_result = _access_paramiter.exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, view);
+                                    _access_paramiter.exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, view);
                                     // 900000 ms is 15 minutes per request.
                                     _access_paramiter.exservices.Timeout = 900000;/*15 Minute = 900,000  */
                                 }
@@ -957,7 +955,6 @@ namespace DorreRen
                 {
                     // The expiry is read after the new sign-in so that the label reflects the
                     // fresh token.
-                    var TokanTime = _access_paramiter.session_expire_time;
                     TokanStatus = _access_paramiter.currentmailbox + " Tokan Expire Time : " + _access_paramiter.session_expire_time.LocalDateTime.ToString();
                     RemainTime = _access_paramiter.session_expire_time.LocalDateTime.Subtract(dt_Now).TotalMinutes;
                     TokanStatus += " " + ("(" + "Minute :" + RemainTime.ToString() + ")");
@@ -1115,7 +1112,6 @@ namespace DorreRen
                             currentmailbox = sofList.Mailbox;
                             string SourceFilename = Path.GetFileNameWithoutExtension(sofList.FilePath);
                             string user_log_path = _logDirectory;
-                            DateTime.Now.ToString("dd-MMM-yyyy-hh-m-ss");
                             // The folder name joins the source name and the mailbox, e.g.
                             // o365+sales+<mailbox>; PathCombine turns any backslash in these parts
                             // into further subfolders.
@@ -1327,7 +1323,7 @@ namespace DorreRen
                                                                     {
                                                                         try
                                                                         {
-                                                                            NotesViewEntry collDocument = ((NotesViewEntry)collEntry.GetNthEntry(entryPos));
+                                                                            NotesViewEntry collDocument = collEntry.GetNthEntry(entryPos);
 
                                                                             // Converts the Notes entry to a MapiMessage; a null
                                                                             // result skips the entry.
@@ -1367,11 +1363,10 @@ namespace DorreRen
                                                                                                         }
                                                                                                         if (action == "fail")
                                                                                                         {
-                                                                                                            var calendarItem = (new MapiCalendar());
                                                                                                             // ToMapiMessageItem returns the typed item for the
                                                                                                             // message class; a cast that does not fit throws
                                                                                                             // into the catch, and action keeps its last value.
-                                                                                                            calendarItem = (MapiCalendar)msg.ToMapiMessageItem();
+                                                                                                            var calendarItem = (MapiCalendar)msg.ToMapiMessageItem();
                                                                                                             action = o365_Lib.ImportAppointmentItems(o365_Lib.EWS_CalendarCurrentFolder.Id, calendarItem);
                                                                                                         }
                                                                                                     }
@@ -1387,8 +1382,7 @@ namespace DorreRen
                                                                                                     // o365_Lib, action stays empty.
                                                                                                     if (o365_Lib.EWS_ContactCurrentFolder != null)
                                                                                                     {
-                                                                                                        var cItem = (new MapiContact());
-                                                                                                        cItem = ((MapiContact)msg.ToMapiMessageItem());
+                                                                                                        var cItem = (MapiContact)msg.ToMapiMessageItem();
                                                                                                         action = o365_Lib.ImportContactItems(o365_Lib.EWS_ContactCurrentFolder.Id, cItem);
                                                                                                     }
                                                                                                 }
@@ -1403,8 +1397,7 @@ namespace DorreRen
                                                                                                 {
                                                                                                     if (o365_Lib.EWS_TaskCurrentFolder != null)
                                                                                                     {
-                                                                                                        var tItem = (new MapiTask());
-                                                                                                        tItem = ((MapiTask)msg.ToMapiMessageItem());
+                                                                                                        var tItem = (MapiTask)msg.ToMapiMessageItem();
                                                                                                         action = o365_Lib.ImportTaskItems(o365_Lib.EWS_TaskCurrentFolder.Id, tItem);
                                                                                                     }
                                                                                                 }
@@ -1416,8 +1409,7 @@ namespace DorreRen
                                                                                                 {
                                                                                                     if (o365_Lib.EWS_NotesCurrentFolder != null)
                                                                                                     {
-                                                                                                        var item = (new MapiNote());
-                                                                                                        item = ((MapiNote)msg.ToMapiMessageItem());
+                                                                                                        var item = (MapiNote)msg.ToMapiMessageItem();
                                                                                                         action = o365_Lib.ImportStickyNoteItems(o365_Lib.EWS_NotesCurrentFolder.Id, item);
                                                                                                     }
                                                                                                 }
@@ -1642,7 +1634,6 @@ namespace DorreRen
 
                             string SourceFilename = Path.GetFileNameWithoutExtension(sofList.FilePath);
                             string user_log_path = _logDirectory;
-                            DateTime.Now.ToString("dd-MMM-yyyy-hh-m-ss");
                             user_log_path = PathCombine(user_log_path, "o365+" + SourceFilename + "+" + currentmailbox);
                             if (!Directory.Exists(user_log_path))
                             {
@@ -1836,7 +1827,7 @@ namespace DorreRen
                                                                         {
                                                                             try
                                                                             {
-                                                                                NotesViewEntry collDocument = ((NotesViewEntry)collEntry.GetNthEntry(entryPos));
+                                                                                NotesViewEntry collDocument = collEntry.GetNthEntry(entryPos);
 
                                                                                 MapiMessage msg = notesMailItems.CreateMapiMessage(collDocument);
                                                                                 if (msg != null)
@@ -1863,8 +1854,7 @@ namespace DorreRen
                                                                                                             }
                                                                                                             if (action == "fail")
                                                                                                             {
-                                                                                                                var calendarItem = (new MapiCalendar());
-                                                                                                                calendarItem = (MapiCalendar)msg.ToMapiMessageItem();
+                                                                                                                var calendarItem = (MapiCalendar)msg.ToMapiMessageItem();
                                                                                                                 action = o365_Lib.ImportAppointmentItems(o365_Lib.EWS_CalendarCurrentFolder.Id, calendarItem);
                                                                                                             }
                                                                                                         }
@@ -1877,8 +1867,7 @@ namespace DorreRen
                                                                                                     {
                                                                                                         if (o365_Lib.EWS_ContactCurrentFolder != null)
                                                                                                         {
-                                                                                                            var cItem = (new MapiContact());
-                                                                                                            cItem = ((MapiContact)msg.ToMapiMessageItem());
+                                                                                                            var cItem = (MapiContact)msg.ToMapiMessageItem();
                                                                                                             action = o365_Lib.ImportContactItems(o365_Lib.EWS_ContactCurrentFolder.Id, cItem);
                                                                                                         }
                                                                                                     }
@@ -1890,8 +1879,7 @@ namespace DorreRen
                                                                                                     {
                                                                                                         if (o365_Lib.EWS_TaskCurrentFolder != null)
                                                                                                         {
-                                                                                                            var tItem = (new MapiTask());
-                                                                                                            tItem = ((MapiTask)msg.ToMapiMessageItem());
+                                                                                                            var tItem = (MapiTask)msg.ToMapiMessageItem();
                                                                                                             action = o365_Lib.ImportTaskItems(o365_Lib.EWS_TaskCurrentFolder.Id, tItem);
                                                                                                         }
                                                                                                     }
@@ -1903,8 +1891,7 @@ namespace DorreRen
                                                                                                     {
                                                                                                         if (o365_Lib.EWS_NotesCurrentFolder != null)
                                                                                                         {
-                                                                                                            var item = (new MapiNote());
-                                                                                                            item = ((MapiNote)msg.ToMapiMessageItem());
+                                                                                                            var item = (MapiNote)msg.ToMapiMessageItem();
                                                                                                             action = o365_Lib.ImportStickyNoteItems(o365_Lib.EWS_NotesCurrentFolder.Id, item);
                                                                                                         }
                                                                                                     }
@@ -2231,8 +2218,7 @@ namespace DorreRen
                                         // with $, {, }, ( and ) removed. Example:
                                         // "Folders\($Sent)" gives source "($Sent)" and target
                                         // "Sent".
-                                        var lastword0 = fld.FolderName;
-                                        string lastword = lastword0;
+                                        string lastword = fld.FolderName;
                                         // Splitting on backslash keeps only the last segment; a
                                         // name without a backslash is used whole.
                                         lastword = lastword.Split('\\').LastOrDefault();
