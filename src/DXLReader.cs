@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Xml;
-using System.Xml.Schema;
 using System.Text.RegularExpressions;
 
 
@@ -767,7 +766,7 @@ namespace DorreRen
         public string AttachEmbbeddImage(XmlNode xNode)
         {
             string str = "<img ";
-            string str2 = "";
+            string sizeAttributes = "";
             if (xNode.Attributes.Count > 0)
             {
                 for (int i = 0; i < xNode.Attributes.Count; i++)
@@ -776,15 +775,15 @@ namespace DorreRen
                     string strattname = attribute.Name;
                     if (strattname == "height")
                     {
-                        str2 = str2 + attribute.Name + "=" + "\"" + WebUtility.HtmlEncode(attribute.Value) + "\"" + " ";
+                        sizeAttributes = sizeAttributes + attribute.Name + "=" + "\"" + WebUtility.HtmlEncode(attribute.Value) + "\"" + " ";
                     }
                     else if (strattname == "width")
                     {
-                        str2 = str2 + attribute.Name + "=" + "\"" + WebUtility.HtmlEncode(attribute.Value) + "\"" + " ";
+                        sizeAttributes = sizeAttributes + attribute.Name + "=" + "\"" + WebUtility.HtmlEncode(attribute.Value) + "\"" + " ";
                     }
                 }
             }
-            str = str + str2 + "src=\"";
+            str = str + sizeAttributes + "src=\"";
 
 
             foreach (XmlNode item in xNode.ChildNodes)
@@ -1083,15 +1082,9 @@ namespace DorreRen
         }
         public dxlfiledataobject dxlfilereader(string[] str)
         {
-            List<NodeDataValue> _lstnotedata = new List<NodeDataValue>();
-            var xmlReaderSetting = new System.Xml.XmlReaderSettings();
-            xmlReaderSetting.ValidationType = System.Xml.ValidationType.DTD;
-            xmlReaderSetting.ProhibitDtd = false;
-            XmlSchema _xmlschema = new XmlSchema();
             dxlfiledataobject dxlobj = new dxlfiledataobject();
             List<NodeDataValue> _lstnotedatavallue = new List<NodeDataValue>();
-            List<AttachmentFal> _lstattachements = new List<AttachmentFal>();
-            string dxlData = "";
+            List<AttachmentFile> _lstattachements = new List<AttachmentFile>();
             string _dxlData = "";
             StringBuilder bulderstr = new StringBuilder();
             foreach (string item in str)
@@ -1119,8 +1112,7 @@ namespace DorreRen
                         {
                             if (xatt.Name == "form")
                             {
-                                dxlData = xatt.Value;
-                                dxlobj.doctype = dxlData;
+                                dxlobj.doctype = xatt.Value;
                             }
                         }
                         if (xNode.HasChildNodes)
@@ -1247,13 +1239,11 @@ namespace DorreRen
                                                                 {
                                                                     if (xnodeInFiledata.Name == "filedata")
                                                                     {
-                                                                        NodeDataValue _tempvallue = new NodeDataValue();
                                                                         string _StrinFileData = xnodeInFiledata.InnerText;
                                                                         _StrinFileData = _StrinFileData.Replace("\r\n", "");
                                                                         _StrinFileData = _StrinFileData.Replace("\n", "");
                                                                         byte[] _FileData = AttachmentBase64Decode(_StrinFileData);
-                                                                        _tempvallue.Value = _StrinFileData;
-                                                                        AttachmentFal AttchmentObj = new AttachmentFal();
+                                                                        AttachmentFile AttchmentObj = new AttachmentFile();
                                                                         AttchmentObj.filename = fileName;
                                                                         AttchmentObj.filedata = _FileData;
                                                                         _lstattachements.Add(AttchmentObj);
@@ -1279,10 +1269,10 @@ namespace DorreRen
                                                         itemData = StringBuilderReplaceOne(new StringBuilder(itemData, itemData.Length * 2), "\0", "");
                                                         itemData = itemData.Replace("\u000E \n", "");
 
-                                                        itemData = itemData.Split(SpecialChar, StringSplitOptions.RemoveEmptyEntries)[(0)];
+                                                        itemData = itemData.Split(SpecialChar, StringSplitOptions.RemoveEmptyEntries)[0];
                                                         if (xnodeAfterRoot.Attributes.Count > 0)
                                                         {
-                                                            itemName = xnodeAfterRoot.Attributes[0].Value.ToString();
+                                                            itemName = xnodeAfterRoot.Attributes[0].Value;
                                                         }
                                                         _lstnotedatavallue.Add(AddNode(itemName, itemData, xnodeWihinItem.Name));
                                                     }
@@ -1293,7 +1283,7 @@ namespace DorreRen
                                                         itemData = xnodeWihinItem.InnerText;
                                                         if (xnodeAfterRoot.Attributes.Count > 0)
                                                         {
-                                                            itemName = xnodeAfterRoot.Attributes[0].Value.ToString();
+                                                            itemName = xnodeAfterRoot.Attributes[0].Value;
                                                         }
                                                         _lstnotedatavallue.Add(AddNode(itemName, itemData, xnodeWihinItem.Name));
                                                     }
@@ -1304,7 +1294,7 @@ namespace DorreRen
                                                         itemData = xnodeWihinItem.InnerText;
                                                         if (xnodeAfterRoot.Attributes.Count > 0)
                                                         {
-                                                            itemName = xnodeAfterRoot.Attributes[0].Value.ToString();
+                                                            itemName = xnodeAfterRoot.Attributes[0].Value;
                                                         }
                                                         _lstnotedatavallue.Add(AddNode(itemName, itemData, xnodeWihinItem.Name));
                                                     }
@@ -1315,7 +1305,7 @@ namespace DorreRen
                                                         itemData = xnodeWihinItem.InnerXml;
                                                         if (xnodeAfterRoot.Attributes.Count > 0)
                                                         {
-                                                            itemName = xnodeAfterRoot.Attributes[0].Value.ToString();
+                                                            itemName = xnodeAfterRoot.Attributes[0].Value;
                                                         }
                                                         string tempHtml = "<style type='text/css'> p{line-height: 30px; font-size: 17px; color: #100;}</style>";
                                                         tempHtml = tempHtml + RichTextToHtmlConverter(xnodeWihinItem);
@@ -1342,8 +1332,7 @@ namespace DorreRen
                         {
                             if (xatt.Value == "Contact")
                             {
-                                dxlData = xatt.Value;
-                                dxlobj.doctype = dxlData;
+                                dxlobj.doctype = xatt.Value;
                             }
                         }
                     }
@@ -1385,7 +1374,7 @@ namespace DorreRen
                                 messageBody mb = new messageBody();
                                 mb.messagetype = "richtext";
                                 mb.encoding = "";
-                                mb.MessageBody = dxlVal.ToString();
+                                mb.MessageBody = dxlVal;
                                 _messageBody.Add(mb);
                             }
 
@@ -1540,7 +1529,7 @@ namespace DorreRen
                         try
                         {
                             string[] spl = new string[] { " +", " -", " (CDT)" };
-                            temp = temp.Split(spl, StringSplitOptions.RemoveEmptyEntries)[(0)];
+                            temp = temp.Split(spl, StringSplitOptions.RemoveEmptyEntries)[0];
 
                             _parsedObj = DateTime.Parse(temp);
                             temp = _parsedObj.ToString();
@@ -1610,7 +1599,6 @@ namespace DorreRen
             {
                 string dxlKey = nddv.Key.ToLower();
                 string dxlVal = nddv.Value;
-                var tempvalarry = dxlVal.Split(new char[] { '\n' });
                 dxlVal = removeSpecialChar(dxlVal);
 
                 if (dxlKey.Contains(item.ToLower()) && item == "Subject")

@@ -200,7 +200,7 @@ namespace DorreRen
         /// </summary>
         private string GetCNSMTPAddress(string cn_address)
         {
-            string tempCNDispatcher = cn_address;
+            string mappedAddress = cn_address;
             try
             {
                 if (nscnList != null)
@@ -230,12 +230,12 @@ namespace DorreRen
                                 name = name.Replace("cn=", "");
                                 if (!string.IsNullOrEmpty(sscn.smtp_address))
                                 {
-                                    tempCNDispatcher = name + " <" + sscn.smtp_address + ">";
+                                    mappedAddress = name + " <" + sscn.smtp_address + ">";
                                     break;
                                 }
                                 else
                                 {
-                                    tempCNDispatcher = name;
+                                    mappedAddress = name;
                                     break;
                                 }
                             }
@@ -244,11 +244,11 @@ namespace DorreRen
                 }
                 else
                 {
-                    tempCNDispatcher = cn_address.Split('/')[0].Replace("CN=", "").Replace("cn=", "").Trim();
+                    mappedAddress = cn_address.Split('/')[0].Replace("CN=", "").Replace("cn=", "").Trim();
                 }
             }
             catch { }
-            return tempCNDispatcher;
+            return mappedAddress;
         }
         /// <summary>
         /// Turns a Domino multi-value item into address entries. It returns null for null input.
@@ -262,9 +262,8 @@ namespace DorreRen
             if (o == null) { return null; }
             try
             {
-                Type t = o.GetType();
                 Object[] array = (Object[])o;
-                if ((int)array.Count() > 0)
+                if (array.Count() > 0)
                 {
                     foreach (object element in array)
                     {
@@ -357,7 +356,6 @@ namespace DorreRen
 
             try
             {
-                Type t = o.GetType();
                 Object[] array = (Object[])o;
                 if (array.Count() == 0)
                 { return valueofElements; }
@@ -406,7 +404,6 @@ namespace DorreRen
         {
             List<string> retarray = new List<string>();
             if (o == null) { return null; }
-            Type t = o.GetType();
             Object[] array = (Object[])o;
             foreach (Object element in array)
             {
@@ -449,26 +446,25 @@ namespace DorreRen
                             // The subtype check compares against lower-case names. ContentType is
                             // the main type only, so "multipart/alternative" shows up here as
                             // "multipart".
-                            if (MIMEEntity.ContentType.ToLower().ToString() == "multipart")
+                            if (MIMEEntity.ContentType.ToLower() == "multipart")
                             {
                                 NotesMIMEEntity ChildEntity = MIMEEntity.GetFirstChildEntity();
                                 NotesMIMEEntity sibilingEntity;
                                 while (ChildEntity != null)
                                 {
-                                    Domino.MIME_ENCODING MM = ChildEntity.Encoding;
                                     // The encoding is compared by its enum name. Only base64 parts
                                     // are decoded here; parts in other encodings are appended as
                                     // they are.
                                     if (ChildEntity.Encoding.ToString() == "ENC_BASE64")
                                     {
-                                        if (ChildEntity.ContentSubType.ToLower().ToString() == "html")
+                                        if (ChildEntity.ContentSubType.ToLower() == "html")
                                         {
                                             if (ChildEntity.ContentAsText != null)
                                             {
                                                 nsf.HTMLBody += Base64Decode(ChildEntity.ContentAsText);
                                             }
                                         }
-                                        else if (ChildEntity.ContentSubType.ToLower().ToString() == "plain")
+                                        else if (ChildEntity.ContentSubType.ToLower() == "plain")
                                         {
                                             if (ChildEntity.ContentAsText != null)
                                             {
@@ -480,15 +476,14 @@ namespace DorreRen
                                     {
                                         if (ChildEntity.ContentSubType != null)
                                         {
-                                            string _s = ChildEntity.ContentSubType.ToString();
-                                            if (ChildEntity.ContentSubType.ToLower().ToString() == "html")
+                                            if (ChildEntity.ContentSubType.ToLower() == "html")
                                             {
                                                 if (ChildEntity.ContentAsText != null)
                                                 {
                                                     nsf.HTMLBody += ChildEntity.ContentAsText;
                                                 }
                                             }
-                                            else if (ChildEntity.ContentSubType.ToLower().ToString() == "alternative")
+                                            else if (ChildEntity.ContentSubType.ToLower() == "alternative")
                                             {
                                                 if (ChildEntity.ContentAsText != null)
                                                 {
@@ -496,7 +491,7 @@ namespace DorreRen
                                                     nsf.HTMLBody += ChildEntity.ContentAsText;
                                                 }
                                             }
-                                            else if (ChildEntity.ContentSubType.ToLower().ToString() == "plain")
+                                            else if (ChildEntity.ContentSubType.ToLower() == "plain")
                                             {
                                                 if (ChildEntity.ContentAsText != null)
                                                 {
@@ -527,14 +522,14 @@ namespace DorreRen
                             {
                                 try
                                 {
-                                    if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
+                                    if (MIMEEntity.ContentSubType.ToLower() == "html")
                                     {
                                         if (MIMEEntity.ContentAsText != null)
                                         {
                                             nsf.HTMLBody += Base64Decode(MIMEEntity.ContentAsText);
                                         }
                                     }
-                                    else if (MIMEEntity.ContentSubType.ToLower().ToString() == "plain")
+                                    else if (MIMEEntity.ContentSubType.ToLower() == "plain")
                                     {
                                         if (MIMEEntity.ContentAsText != null)
                                         {
@@ -552,14 +547,14 @@ namespace DorreRen
                                 {
                                     if (MIMEEntity.ContentSubType != null)
                                     {
-                                        if (MIMEEntity.ContentSubType.ToLower().ToString() == "html")
+                                        if (MIMEEntity.ContentSubType.ToLower() == "html")
                                         {
                                             if (MIMEEntity.ContentAsText != null)
                                             {
                                                 nsf.HTMLBody += MIMEEntity.ContentAsText;
                                             }
                                         }
-                                        else if (MIMEEntity.ContentSubType.ToLower().ToString() == "plain")
+                                        else if (MIMEEntity.ContentSubType.ToLower() == "plain")
                                         {
                                             if (MIMEEntity.ContentAsText != null)
                                             {
@@ -722,10 +717,10 @@ namespace DorreRen
                                                     // URI, ending the tag with " </img>". The loop stops
                                                     // when GetBetweenTwoString finds no more, or when
                                                     // the capture comes back empty.
-                                                    string testx = GetBetweenTwoString(bodycontent, "data:image/png;base64,", "\">");
-                                                    if (!string.IsNullOrEmpty(testx))
+                                                    string base64Image = GetBetweenTwoString(bodycontent, "data:image/png;base64,", "\">");
+                                                    if (!string.IsNullOrEmpty(base64Image))
                                                     {
-                                                        bodycontent = bodycontent.Replace("data:image/png;base64," + testx + "\">", testx + " </img>");
+                                                        bodycontent = bodycontent.Replace("data:image/png;base64," + base64Image + "\">", base64Image + " </img>");
                                                     }
                                                     else
                                                     {
@@ -967,14 +962,12 @@ namespace DorreRen
             {
                 if (!string.IsNullOrEmpty(dateTimeInString))
                 {
-                    DateTime tempDateTime = DateTime.Parse(dateTimeInString);
-                    return tempDateTime;
+                    return DateTime.Parse(dateTimeInString);
                 }
             }
             catch
             { }
-            DateTime defaultDate = DateTime.Now;
-            return defaultDate;
+            return DateTime.Now;
         }
         /// <summary>
         /// Case-insensitive lookup by item name, where the first match wins. It returns "" when the
@@ -998,7 +991,7 @@ namespace DorreRen
         }
         /// <summary>
         /// Builds the appointment through MapiCalendar, saves it as a temp .msg and loads it back
-        /// as a MapiMessage. The temp file is left on disk. Both dates are optional, and if a field
+        /// as a MapiMessage, then deletes the temp file. Both dates are optional, and if a field
         /// lookup throws, the fields after it are not set.
         /// </summary>
         public MapiMessage CreateMapiAppointment(List<NItems> appointmentInfoData, NotesDocument document, string HtmlBody, string icscontent)
@@ -1007,7 +1000,7 @@ namespace DorreRen
             {
                 tempPath = Path.GetTempPath();
             }
-            string eml_path = PathCombine(tempPath, GetFormNumber() + ".msg");
+            string msg_path = PathCombine(tempPath, GetFormNumber() + ".msg");
             MapiCalendar mapicalendar = new MapiCalendar();
             try
             {
@@ -1076,9 +1069,9 @@ namespace DorreRen
                 }
                 catch { }
             }
-            mapicalendar.Save(eml_path, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
-            MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(eml_path);
-            File.Delete(eml_path);
+            mapicalendar.Save(msg_path, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+            MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(msg_path);
+            File.Delete(msg_path);
             return message_;
         }
         /// <summary>
@@ -1086,78 +1079,78 @@ namespace DorreRen
         /// value does not stop the rest. Later assignments overwrite earlier ones to the same
         /// property, as noted at each repeat. Save or load errors return null.
         /// </summary>
-        public MapiMessage CreateMapiContact(List<NItems> appointmentInfoData, NotesDocument document)
+        public MapiMessage CreateMapiContact(List<NItems> contactInfoData, NotesDocument document)
         {
             if (string.IsNullOrEmpty(tempPath))
             {
                 tempPath = Path.GetTempPath();
             }
-            string eml_path = PathCombine(tempPath,GetFormNumber() + ".msg");
-            MapiContact mapicalendar = new MapiContact();
-            if (mapicalendar != null)
+            string msg_path = PathCombine(tempPath,GetFormNumber() + ".msg");
+            MapiContact mapicontact = new MapiContact();
+            if (mapicontact != null)
             {
                 try
                 {
-                    string Body = getNItems(appointmentInfoData, "Body");
-                    string ShortName = getNItems(appointmentInfoData, "ShortName");
-                    string CompanyName = getNItems(appointmentInfoData, "CompanyName");
-                    string JobTitle = getNItems(appointmentInfoData, "JobTitle");
-                    string Department = getNItems(appointmentInfoData, "Department");
-                    string Location = getNItems(appointmentInfoData, "Location");
-                    string Comment = getNItems(appointmentInfoData, "Comment");
-                    string Assistant = getNItems(appointmentInfoData, "Assistant");
-                    string Manager = getNItems(appointmentInfoData, "Manager");
-                    string Spouse = getNItems(appointmentInfoData, "Spouse");
-                    string Children = getNItems(appointmentInfoData, "Children");
-                    string OfficePhoneNumber = getNItems(appointmentInfoData, "OfficePhoneNumber");
-                    string OfficeFAXPhoneNumber = getNItems(appointmentInfoData, "OfficeFAXPhoneNumber");
-                    string CellPhoneNumber = getNItems(appointmentInfoData, "CellPhoneNumber");
-                    string Business2PhoneNumber = getNItems(appointmentInfoData, "PhoneNumber_6");
-                    string HomePhoneNumber = getNItems(appointmentInfoData, "PhoneNumber");
-                    string HomeFAXPhoneNumber = getNItems(appointmentInfoData, "HomeFAXPhoneNumber");
-                    string WebSite = getNItems(appointmentInfoData, "WebSite");
-                    string OfficeZIP = getNItems(appointmentInfoData, "OfficeZIP");
-                    string OfficeCountry = getNItems(appointmentInfoData, "OfficeCountry");
-                    string WorkZip = getNItems(appointmentInfoData, "Zip");
-                    string WorkCountry = getNItems(appointmentInfoData, "country");
-                    string Birthday = getNItems(appointmentInfoData, "Birthday");
-                    string Form = getNItems(appointmentInfoData, "Form");
-                    string HomeAddress = getNItems(appointmentInfoData, "HomeAddress");
-                    string FullName = getNItems(appointmentInfoData, "FullName");
-                    string AreaCodeFromLoc = getNItems(appointmentInfoData, "AreaCodeFromLoc");
-                    string MiscPhone1 = getNItems(appointmentInfoData, "MiscPhone1");
-                    string MiscPhone2 = getNItems(appointmentInfoData, "MiscPhone2");
-                    string MiscPhone3 = getNItems(appointmentInfoData, "MiscPhone3");
-                    string PersPager = getNItems(appointmentInfoData, "PersPager");
-                    string Anniversary = getNItems(appointmentInfoData, "Anniversary");
-                    string AltFullNameSort = getNItems(appointmentInfoData, "AltFullNameSort");
-                    string MailDomain = getNItems(appointmentInfoData, "MailDomain");
-                    string MailSystem = getNItems(appointmentInfoData, "MailSystem");
-                    string NameDisplayPref = getNItems(appointmentInfoData, "NameDisplayPref");
-                    string Title = getNItems(appointmentInfoData, "Title");
-                    string Suffix = getNItems(appointmentInfoData, "Suffix");
-                    string Categories = getNItems(appointmentInfoData, "Categories");
-                    string OfficeStreetAddress = getNItems(appointmentInfoData, "OfficeStreetAddress");
-                    string OfficeCity = getNItems(appointmentInfoData, "OfficeCity");
-                    string OfficeState = getNItems(appointmentInfoData, "OfficeState");
-                    string Address = getNItems(appointmentInfoData, "StreetAddress");
-                    string City = getNItems(appointmentInfoData, "City");
-                    string State = getNItems(appointmentInfoData, "State");
-                    string First = getNItems(appointmentInfoData, "FirstName");
-                    string Middle = getNItems(appointmentInfoData, "MiddleInitial");
-                    string Last = getNItems(appointmentInfoData, "LastName");
-                    string Email1 = getNItems(appointmentInfoData, "MailAddress");
-                    string AltFullName = getNItems(appointmentInfoData, "AltFullName");
-                    string AltFullNameLanguage = getNItems(appointmentInfoData, "AltFullNameLanguage");
-                    string Email2 = getNItems(appointmentInfoData, "InternetAddress");
-                    string Email3 = getNItems(appointmentInfoData, "BusinessAddress");
-                    string DeliveredDate = getNItems(appointmentInfoData, "DeliveredDate");
-                    string Work1Email = getNItems(appointmentInfoData, "Work1Email");
+                    string Body = getNItems(contactInfoData, "Body");
+                    string ShortName = getNItems(contactInfoData, "ShortName");
+                    string CompanyName = getNItems(contactInfoData, "CompanyName");
+                    string JobTitle = getNItems(contactInfoData, "JobTitle");
+                    string Department = getNItems(contactInfoData, "Department");
+                    string Location = getNItems(contactInfoData, "Location");
+                    string Comment = getNItems(contactInfoData, "Comment");
+                    string Assistant = getNItems(contactInfoData, "Assistant");
+                    string Manager = getNItems(contactInfoData, "Manager");
+                    string Spouse = getNItems(contactInfoData, "Spouse");
+                    string Children = getNItems(contactInfoData, "Children");
+                    string OfficePhoneNumber = getNItems(contactInfoData, "OfficePhoneNumber");
+                    string OfficeFAXPhoneNumber = getNItems(contactInfoData, "OfficeFAXPhoneNumber");
+                    string CellPhoneNumber = getNItems(contactInfoData, "CellPhoneNumber");
+                    string Business2PhoneNumber = getNItems(contactInfoData, "PhoneNumber_6");
+                    string HomePhoneNumber = getNItems(contactInfoData, "PhoneNumber");
+                    string HomeFAXPhoneNumber = getNItems(contactInfoData, "HomeFAXPhoneNumber");
+                    string WebSite = getNItems(contactInfoData, "WebSite");
+                    string OfficeZIP = getNItems(contactInfoData, "OfficeZIP");
+                    string OfficeCountry = getNItems(contactInfoData, "OfficeCountry");
+                    string WorkZip = getNItems(contactInfoData, "Zip");
+                    string WorkCountry = getNItems(contactInfoData, "country");
+                    string Birthday = getNItems(contactInfoData, "Birthday");
+                    string Form = getNItems(contactInfoData, "Form");
+                    string HomeAddress = getNItems(contactInfoData, "HomeAddress");
+                    string FullName = getNItems(contactInfoData, "FullName");
+                    string AreaCodeFromLoc = getNItems(contactInfoData, "AreaCodeFromLoc");
+                    string MiscPhone1 = getNItems(contactInfoData, "MiscPhone1");
+                    string MiscPhone2 = getNItems(contactInfoData, "MiscPhone2");
+                    string MiscPhone3 = getNItems(contactInfoData, "MiscPhone3");
+                    string PersPager = getNItems(contactInfoData, "PersPager");
+                    string Anniversary = getNItems(contactInfoData, "Anniversary");
+                    string AltFullNameSort = getNItems(contactInfoData, "AltFullNameSort");
+                    string MailDomain = getNItems(contactInfoData, "MailDomain");
+                    string MailSystem = getNItems(contactInfoData, "MailSystem");
+                    string NameDisplayPref = getNItems(contactInfoData, "NameDisplayPref");
+                    string Title = getNItems(contactInfoData, "Title");
+                    string Suffix = getNItems(contactInfoData, "Suffix");
+                    string Categories = getNItems(contactInfoData, "Categories");
+                    string OfficeStreetAddress = getNItems(contactInfoData, "OfficeStreetAddress");
+                    string OfficeCity = getNItems(contactInfoData, "OfficeCity");
+                    string OfficeState = getNItems(contactInfoData, "OfficeState");
+                    string Address = getNItems(contactInfoData, "StreetAddress");
+                    string City = getNItems(contactInfoData, "City");
+                    string State = getNItems(contactInfoData, "State");
+                    string First = getNItems(contactInfoData, "FirstName");
+                    string Middle = getNItems(contactInfoData, "MiddleInitial");
+                    string Last = getNItems(contactInfoData, "LastName");
+                    string Email1 = getNItems(contactInfoData, "MailAddress");
+                    string AltFullName = getNItems(contactInfoData, "AltFullName");
+                    string AltFullNameLanguage = getNItems(contactInfoData, "AltFullNameLanguage");
+                    string Email2 = getNItems(contactInfoData, "InternetAddress");
+                    string Email3 = getNItems(contactInfoData, "BusinessAddress");
+                    string DeliveredDate = getNItems(contactInfoData, "DeliveredDate");
+                    string Work1Email = getNItems(contactInfoData, "Work1Email");
                     try
                     {
                         if (!string.IsNullOrEmpty(ShortName))
                         {
-                            mapicalendar.NameInfo.Nickname = ShortName;
+                            mapicontact.NameInfo.Nickname = ShortName;
                         }
                     }
                     catch { }
@@ -1165,7 +1158,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(CompanyName))
                         {
-                            mapicalendar.ProfessionalInfo.CompanyName = CompanyName;
+                            mapicontact.ProfessionalInfo.CompanyName = CompanyName;
                         }
                     }
                     catch { }
@@ -1173,7 +1166,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(JobTitle))
                         {
-                            mapicalendar.ProfessionalInfo.Title = JobTitle;
+                            mapicontact.ProfessionalInfo.Title = JobTitle;
                         }
                     }
                     catch { }
@@ -1181,7 +1174,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Department))
                         {
-                            mapicalendar.ProfessionalInfo.DepartmentName = Department;
+                            mapicontact.ProfessionalInfo.DepartmentName = Department;
                         }
                     }
                     catch { }
@@ -1192,7 +1185,7 @@ namespace DorreRen
                             // HomeAddress.Address is assigned three times, from Location,
                             // HomeAddress and then MailAddress. The last non-empty one wins, but
                             // MailAddress only fills a home address that is still empty.
-                            mapicalendar.PhysicalAddresses.HomeAddress.Address = Location;
+                            mapicontact.PhysicalAddresses.HomeAddress.Address = Location;
                         }
                     }
                     catch { }
@@ -1202,7 +1195,7 @@ namespace DorreRen
                         {
                             // Body is set from Comment here, and a non-empty "Body" item at the
                             // end overwrites it.
-                            mapicalendar.Body = Comment;
+                            mapicontact.Body = Comment;
                         }
                     }
                     catch { }
@@ -1210,7 +1203,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Spouse))
                         {
-                            mapicalendar.PersonalInfo.SpouseName = Spouse;
+                            mapicontact.PersonalInfo.SpouseName = Spouse;
                         }
                     }
                     catch { }
@@ -1218,7 +1211,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Children))
                         {
-                            mapicalendar.PersonalInfo.Children = Children.Split(',');
+                            mapicontact.PersonalInfo.Children = Children.Split(',');
                         }
                     }
                     catch { }
@@ -1226,7 +1219,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(OfficePhoneNumber))
                         {
-                            mapicalendar.Telephones.BusinessTelephoneNumber = OfficePhoneNumber;
+                            mapicontact.Telephones.BusinessTelephoneNumber = OfficePhoneNumber;
                         }
                     }
                     catch { }
@@ -1234,7 +1227,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(OfficeFAXPhoneNumber))
                         {
-                            mapicalendar.ElectronicAddresses.BusinessFax.FaxNumber = OfficeFAXPhoneNumber;
+                            mapicontact.ElectronicAddresses.BusinessFax.FaxNumber = OfficeFAXPhoneNumber;
                         }
                     }
                     catch { }
@@ -1242,7 +1235,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(CellPhoneNumber))
                         {
-                            mapicalendar.Telephones.MobileTelephoneNumber = CellPhoneNumber;
+                            mapicontact.Telephones.MobileTelephoneNumber = CellPhoneNumber;
                         }
                     }
                     catch { }
@@ -1250,7 +1243,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Business2PhoneNumber))
                         {
-                            mapicalendar.Telephones.Business2TelephoneNumber = Business2PhoneNumber;
+                            mapicontact.Telephones.Business2TelephoneNumber = Business2PhoneNumber;
                         }
                     }
                     catch { }
@@ -1258,7 +1251,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(HomePhoneNumber))
                         {
-                            mapicalendar.Telephones.HomeTelephoneNumber = HomePhoneNumber;
+                            mapicontact.Telephones.HomeTelephoneNumber = HomePhoneNumber;
                         }
                     }
                     catch { }
@@ -1266,7 +1259,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(HomeFAXPhoneNumber))
                         {
-                            mapicalendar.ElectronicAddresses.HomeFax.FaxNumber = HomeFAXPhoneNumber;
+                            mapicontact.ElectronicAddresses.HomeFax.FaxNumber = HomeFAXPhoneNumber;
                         }
                     }
                     catch { }
@@ -1274,7 +1267,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(WebSite))
                         {
-                            mapicalendar.PersonalInfo.PersonalHomePage = WebSite;
+                            mapicontact.PersonalInfo.PersonalHomePage = WebSite;
                         }
                     }
                     catch { }
@@ -1282,7 +1275,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(OfficeZIP))
                         {
-                            mapicalendar.PhysicalAddresses.WorkAddress.PostalCode = OfficeZIP;
+                            mapicontact.PhysicalAddresses.WorkAddress.PostalCode = OfficeZIP;
                         }
                     }
                     catch { }
@@ -1290,7 +1283,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(OfficeCountry))
                         {
-                            mapicalendar.PhysicalAddresses.WorkAddress.Country = OfficeCountry;
+                            mapicontact.PhysicalAddresses.WorkAddress.Country = OfficeCountry;
                         }
                     }
                     catch { }
@@ -1298,7 +1291,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(WorkZip))
                         {
-                            mapicalendar.PhysicalAddresses.HomeAddress.PostalCode = WorkZip;
+                            mapicontact.PhysicalAddresses.HomeAddress.PostalCode = WorkZip;
                         }
                     }
                     catch { }
@@ -1306,7 +1299,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(WorkCountry))
                         {
-                            mapicalendar.PhysicalAddresses.HomeAddress.Country = WorkCountry;
+                            mapicontact.PhysicalAddresses.HomeAddress.Country = WorkCountry;
                         }
                     }
                     catch { }
@@ -1316,7 +1309,7 @@ namespace DorreRen
                         {
                             // The date is parsed with the current culture. A bad value leaves the
                             // birthday unset, because of the catch.
-                            mapicalendar.Events.Birthday = DateTime.Parse(Birthday);
+                            mapicontact.Events.Birthday = DateTime.Parse(Birthday);
                         }
                     }
                     catch { }
@@ -1326,7 +1319,7 @@ namespace DorreRen
                         {
                             // Email1.DisplayName takes the Form item here. A non-empty MailAddress
                             // replaces it just below.
-                            mapicalendar.ElectronicAddresses.Email1.DisplayName = Form;
+                            mapicontact.ElectronicAddresses.Email1.DisplayName = Form;
                         }
                     }
                     catch { }
@@ -1334,8 +1327,8 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Email1))
                         {
-                            mapicalendar.ElectronicAddresses.Email1.EmailAddress = Email1;
-                            mapicalendar.ElectronicAddresses.Email1.DisplayName = Email1;
+                            mapicontact.ElectronicAddresses.Email1.EmailAddress = Email1;
+                            mapicontact.ElectronicAddresses.Email1.DisplayName = Email1;
                         }
                     }
                     catch { }
@@ -1343,8 +1336,8 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Work1Email))
                         {
-                            mapicalendar.ElectronicAddresses.Email3.DisplayName = Work1Email;
-                            mapicalendar.ElectronicAddresses.Email3.EmailAddress = Work1Email;
+                            mapicontact.ElectronicAddresses.Email3.DisplayName = Work1Email;
+                            mapicontact.ElectronicAddresses.Email3.EmailAddress = Work1Email;
                         }
                     }
                     catch { }
@@ -1352,8 +1345,8 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Email2))
                         {
-                            mapicalendar.ElectronicAddresses.Email2.DisplayName = Email2;
-                            mapicalendar.ElectronicAddresses.Email2.EmailAddress = Email2;
+                            mapicontact.ElectronicAddresses.Email2.DisplayName = Email2;
+                            mapicontact.ElectronicAddresses.Email2.EmailAddress = Email2;
                         }
                     }
                     catch { }
@@ -1361,7 +1354,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(HomeAddress))
                         {
-                            mapicalendar.PhysicalAddresses.HomeAddress.Address = HomeAddress;
+                            mapicontact.PhysicalAddresses.HomeAddress.Address = HomeAddress;
                         }
                     }
                     catch { }
@@ -1371,7 +1364,7 @@ namespace DorreRen
                         {
                             // GivenName takes FullName here. A non-empty FirstName replaces it
                             // further down.
-                            mapicalendar.NameInfo.GivenName = FullName;
+                            mapicontact.NameInfo.GivenName = FullName;
                         }
                     }
                     catch { }
@@ -1379,7 +1372,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(MiscPhone1))
                         {
-                            mapicalendar.Telephones.TtyTddPhoneNumber = MiscPhone1;
+                            mapicontact.Telephones.TtyTddPhoneNumber = MiscPhone1;
                         }
                     }
                     catch { }
@@ -1387,7 +1380,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(PersPager))
                         {
-                            mapicalendar.Telephones.PagerTelephoneNumber = PersPager;
+                            mapicontact.Telephones.PagerTelephoneNumber = PersPager;
                         }
                     }
                     catch { }
@@ -1395,7 +1388,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Anniversary))
                         {
-                            mapicalendar.Events.WeddingAnniversary = DateTime.Parse(Anniversary);
+                            mapicontact.Events.WeddingAnniversary = DateTime.Parse(Anniversary);
                         }
                     }
                     catch { }
@@ -1405,7 +1398,7 @@ namespace DorreRen
                         {
                             // Initials takes Title here and Surname takes Suffix below.
                             // MiddleInitial and LastName replace them when they are non-empty.
-                            mapicalendar.NameInfo.Initials = Title;
+                            mapicontact.NameInfo.Initials = Title;
                         }
                     }
                     catch { }
@@ -1413,7 +1406,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Suffix))
                         {
-                            mapicalendar.NameInfo.Surname = Suffix;
+                            mapicontact.NameInfo.Surname = Suffix;
                         }
                     }
                     catch { }
@@ -1421,7 +1414,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(OfficeStreetAddress))
                         {
-                            mapicalendar.PhysicalAddresses.WorkAddress.Street = OfficeStreetAddress;
+                            mapicontact.PhysicalAddresses.WorkAddress.Street = OfficeStreetAddress;
                         }
                     }
                     catch { }
@@ -1429,7 +1422,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(OfficeCity))
                         {
-                            mapicalendar.PhysicalAddresses.WorkAddress.City = OfficeCity;
+                            mapicontact.PhysicalAddresses.WorkAddress.City = OfficeCity;
                         }
                     }
                     catch { }
@@ -1437,7 +1430,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(OfficeState))
                         {
-                            mapicalendar.PhysicalAddresses.WorkAddress.StateOrProvince = OfficeState;
+                            mapicontact.PhysicalAddresses.WorkAddress.StateOrProvince = OfficeState;
                         }
                     }
                     catch { }
@@ -1445,7 +1438,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Address))
                         {
-                            mapicalendar.PhysicalAddresses.HomeAddress.Street = Address;
+                            mapicontact.PhysicalAddresses.HomeAddress.Street = Address;
                         }
                     }
                     catch { }
@@ -1453,7 +1446,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(City))
                         {
-                            mapicalendar.PhysicalAddresses.HomeAddress.City = City;
+                            mapicontact.PhysicalAddresses.HomeAddress.City = City;
                         }
                     }
                     catch { }
@@ -1461,7 +1454,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(State))
                         {
-                            mapicalendar.PhysicalAddresses.HomeAddress.StateOrProvince = State;
+                            mapicontact.PhysicalAddresses.HomeAddress.StateOrProvince = State;
                         }
                     }
                     catch { }
@@ -1469,7 +1462,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(First))
                         {
-                            mapicalendar.NameInfo.GivenName = First;
+                            mapicontact.NameInfo.GivenName = First;
                         }
                     }
                     catch { }
@@ -1477,7 +1470,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Middle))
                         {
-                            mapicalendar.NameInfo.Initials = Middle;
+                            mapicontact.NameInfo.Initials = Middle;
                         }
                     }
                     catch { }
@@ -1485,15 +1478,15 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Last))
                         {
-                            mapicalendar.NameInfo.Surname = Last;
+                            mapicontact.NameInfo.Surname = Last;
                         }
                     }
                     catch { }
                     try
                     {
-                        if (!string.IsNullOrEmpty(Email1) && string.IsNullOrEmpty(mapicalendar.PhysicalAddresses.HomeAddress.Address))
+                        if (!string.IsNullOrEmpty(Email1) && string.IsNullOrEmpty(mapicontact.PhysicalAddresses.HomeAddress.Address))
                         {
-                            mapicalendar.PhysicalAddresses.HomeAddress.Address = Email1;
+                            mapicontact.PhysicalAddresses.HomeAddress.Address = Email1;
                         }
                     }
                     catch { }
@@ -1501,7 +1494,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Email2))
                         {
-                            mapicalendar.PhysicalAddresses.OtherAddress.Address = Email2;
+                            mapicontact.PhysicalAddresses.OtherAddress.Address = Email2;
                         }
                     }
                     catch { }
@@ -1509,7 +1502,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Email3))
                         {
-                            mapicalendar.PhysicalAddresses.WorkAddress.Address = Email3;
+                            mapicontact.PhysicalAddresses.WorkAddress.Address = Email3;
                         }
                     }
                     catch { }
@@ -1517,7 +1510,7 @@ namespace DorreRen
                     {
                         if (!string.IsNullOrEmpty(Body))
                         {
-                            mapicalendar.Body = Body;
+                            mapicontact.Body = Body;
                         }
                     }
                     catch { }
@@ -1526,9 +1519,9 @@ namespace DorreRen
             }
             try
             {
-                mapicalendar.Save(eml_path, ContactSaveFormat.Msg);
-                MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(eml_path);
-                File.Delete(eml_path);
+                mapicontact.Save(msg_path, ContactSaveFormat.Msg);
+                MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(msg_path);
+                File.Delete(msg_path);
                 return message_;
             }
             catch {
@@ -1539,37 +1532,37 @@ namespace DorreRen
         /// Builds a task through MapiTask and round-trips it through a temp .msg, as the
         /// appointment does. Unlike the contact path, a save failure throws to the caller.
         /// </summary>
-        public MapiMessage CreateMapiTask(List<NItems> appointmentInfoData, NotesDocument document)
+        public MapiMessage CreateMapiTask(List<NItems> taskInfoData, NotesDocument document)
         {
             if (string.IsNullOrEmpty(tempPath))
             {
                 tempPath = Path.GetTempPath();
             }
-            string eml_path = PathCombine(tempPath,GetFormNumber() + ".msg");
-            MapiTask mapicalendar = new MapiTask();
-            if (mapicalendar != null)
+            string msg_path = PathCombine(tempPath,GetFormNumber() + ".msg");
+            MapiTask mapitask = new MapiTask();
+            if (mapitask != null)
             {
                 try
                 {
-                    string DueDate = getNItems(appointmentInfoData, "DueDate");
+                    string DueDate = getNItems(taskInfoData, "DueDate");
                     if (!string.IsNullOrEmpty(DueDate))
                     {
-                        mapicalendar.DueDate = convertStringToDateTime(DueDate);
+                        mapitask.DueDate = convertStringToDateTime(DueDate);
                     }
-                    string StartDate = getNItems(appointmentInfoData, "StartDate");
+                    string StartDate = getNItems(taskInfoData, "StartDate");
                     if (!string.IsNullOrEmpty(StartDate))
                     {
-                        mapicalendar.StartDate = convertStringToDateTime(StartDate);
+                        mapitask.StartDate = convertStringToDateTime(StartDate);
                     }
-                    string Subject = getNItems(appointmentInfoData, "Subject");
+                    string Subject = getNItems(taskInfoData, "Subject");
                     if (!string.IsNullOrEmpty(Subject))
                     {
-                        mapicalendar.Subject = Subject;
+                        mapitask.Subject = Subject;
                     }
-                    string Body = getNItems(appointmentInfoData, "Body");
+                    string Body = getNItems(taskInfoData, "Body");
                     if (!string.IsNullOrEmpty(Body))
                     {
-                        mapicalendar.Body = Body;
+                        mapitask.Body = Body;
                     }
                     try
                     {
@@ -1580,22 +1573,22 @@ namespace DorreRen
                         List<NSFEmailAddress> sendToNSF = GetNSFEMails(sendTo);
                         foreach (NSFEmailAddress nsfemailelement in sendToNSF)
                         {
-                            mapicalendar.Recipients.Add(nsfemailelement.Address, nsfemailelement.Name, MapiRecipientType.MAPI_TO);
+                            mapitask.Recipients.Add(nsfemailelement.Address, nsfemailelement.Name, MapiRecipientType.MAPI_TO);
                         }
                         object from = document.GetItemValue("SMTPOriginator");
                         List<NSFEmailAddress> fromNSF = GetNSFEMails(from);
                         foreach (NSFEmailAddress nsfemailelement in fromNSF)
                         {
-                            mapicalendar.Recipients.Add(nsfemailelement.Address, nsfemailelement.Name, MapiRecipientType.MAPI_CC);
+                            mapitask.Recipients.Add(nsfemailelement.Address, nsfemailelement.Name, MapiRecipientType.MAPI_CC);
                         }
                     }
                     catch { }
                 }
                 catch { }
             }
-            mapicalendar.Save(eml_path, TaskSaveFormat.Msg);
-            MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(eml_path);
-            File.Delete(eml_path);
+            mapitask.Save(msg_path, TaskSaveFormat.Msg);
+            MapiMessage message_ = Aspose.Email.Mapi.MapiMessage.FromFile(msg_path);
+            File.Delete(msg_path);
             return message_;
         }
         /// <summary>
@@ -1624,7 +1617,7 @@ namespace DorreRen
         private AlternateView ContentToAlternateView(string content)
         {
             int currentStep = 0;
-            List<LinkedResource> listerresources = new List<LinkedResource>();
+            List<LinkedResource> linkedResources = new List<LinkedResource>();
             // The match is lazy, so it stops at the first '>' after "<img". The captured value is
             // everything between "<img" and that '>', including the src attribute.
             MatchCollection matches = Regex.Matches(content, "<img(?<value>.*?)>");
@@ -1653,17 +1646,17 @@ namespace DorreRen
                     LinkedResource imageResource = new LinkedResource(Base64ToImageStream(imgmsgbase64), new Aspose.Email.Mime.ContentType(imgmsgtype));
                     imageResource.ContentId = imgid;
 
-                    listerresources.Add(imageResource);
+                    linkedResources.Add(imageResource);
                 }
             }
             // The view is built from the rewritten content after the loop, so every cid
             // substitution is already in the HTML it carries.
-            AlternateView esd = AlternateView.CreateAlternateViewFromString(content, null, "text/html");
-            foreach (LinkedResource _tlr in listerresources)
+            AlternateView htmlView = AlternateView.CreateAlternateViewFromString(content, null, "text/html");
+            foreach (LinkedResource resource in linkedResources)
             {
-                esd.LinkedResources.Add(_tlr);
+                htmlView.LinkedResources.Add(resource);
             }
-            return esd;
+            return htmlView;
         }
         /// <summary>
         /// Builds a MapiMessage from one view entry. A MIME header file with addresses, subject,
@@ -1814,11 +1807,11 @@ namespace DorreRen
                                         // PathCombine splits the name on backslashes and drops
                                         // empty segments. A name like "a\\b.txt" therefore becomes
                                         // tempPath\a\b.txt.
-                                        string temptest = PathCombine(tempPath,cachingFile);
+                                        string attachmentPath = PathCombine(tempPath,cachingFile);
                                         // A name whose segments climb out of tempPath, such as
                                         // "..\x", resolves outside it and is skipped, so no file
                                         // is written there.
-                                        if (!IsInsideFolder(tempPath, temptest))
+                                        if (!IsInsideFolder(tempPath, attachmentPath))
                                         {
                                             continue;
                                         }
@@ -1827,9 +1820,9 @@ namespace DorreRen
                                         // check later keeps it out of the message.
                                         AttachmentList attachlist = new AttachmentList();
                                         attachlist.fileName = cachingFile;
-                                        attachlist.filepath = temptest;
+                                        attachlist.filepath = attachmentPath;
                                         attachmentList.Add(attachlist);
-                                        doc.GetAttachment(cachingFile).ExtractFile(temptest);
+                                        doc.GetAttachment(cachingFile).ExtractFile(attachmentPath);
                                     }
                                 }
                                 catch { }
@@ -1839,7 +1832,7 @@ namespace DorreRen
                     // The body is read for every folder type. Only the calendar branch and the
                     // plain note branch use it.
                     msgBody = GetMessageBody(viewEntry);
-                    List<NItems> appointmentInfoData = new List<NItems>();
+                    List<NItems> documentItems = new List<NItems>();
                     // Each item's display value is taken once here. Contacts, tasks and
                     // appointments all read their fields by name from this list, matching names
                     // without regard to case.
@@ -1851,7 +1844,7 @@ namespace DorreRen
                             NItems _notesitem = new NItems();
                             _notesitem.Name = item.Name;
                             _notesitem.Value = ConvertToDisplayString(doc.GetItemValue(item.Name));
-                            appointmentInfoData.Add(_notesitem);
+                            documentItems.Add(_notesitem);
                         }
                     }
                     // mailMessage is assigned only inside this block. The DeliveryTime lines at
@@ -1868,7 +1861,7 @@ namespace DorreRen
                             if (FolderName.ToLower().Contains("contact"))
                             {
                                 string bodyText_ = "";
-                                foreach (NItems item in appointmentInfoData)
+                                foreach (NItems item in documentItems)
                                 {
                                     if (!string.IsNullOrEmpty(item.Value))
                                     {
@@ -1890,7 +1883,7 @@ namespace DorreRen
                                 }
                                 // The contact message is built from the item list alone. The
                                 // mailMessage body set just above is not carried into it.
-                                message_ = CreateMapiContact(appointmentInfoData, doc);
+                                message_ = CreateMapiContact(documentItems, doc);
                                 if (message_ != null)
                                 {
                                     // The loop leaves the last From entry as the sender. An empty
@@ -1908,7 +1901,7 @@ namespace DorreRen
                             {
 
                                 string bodyText_ = "";
-                                foreach (NItems item in appointmentInfoData)
+                                foreach (NItems item in documentItems)
                                 {
                                     if (!string.IsNullOrEmpty(item.Value))
                                     {
@@ -1917,7 +1910,7 @@ namespace DorreRen
                                 }
                                 // This loop repeats the one above, so every field shows up twice
                                 // in the generated task body.
-                                foreach (NItems item in appointmentInfoData)
+                                foreach (NItems item in documentItems)
                                 {
                                     if (!string.IsNullOrEmpty(item.Value))
                                     {
@@ -1934,7 +1927,7 @@ namespace DorreRen
                                 {
                                     mailMessage.HtmlBody = bodyText_;
                                 }
-                                message_ = CreateMapiTask(appointmentInfoData, doc);
+                                message_ = CreateMapiTask(documentItems, doc);
                                 if (message_ != null)
                                 {
                                     foreach (NSFEmailAddress nsfemail in emlfrom)
@@ -1948,7 +1941,7 @@ namespace DorreRen
                             else if (FolderName.ToLower().Contains("calendar"))
                             {
                                 string bodyText_ = "";
-                                foreach (NItems item in appointmentInfoData)
+                                foreach (NItems item in documentItems)
                                 {
                                     if (!string.IsNullOrEmpty(item.Value))
                                     {
@@ -1971,7 +1964,7 @@ namespace DorreRen
                                 // CreateMapiAppointment, which only stores it in
                                 // ics_calendar_mimecontent.
                                 string ics_content = GetICSContent(viewEntry);
-                                message_ = CreateMapiAppointment(appointmentInfoData, doc, msgBody.HTMLBody, ics_content);
+                                message_ = CreateMapiAppointment(documentItems, doc, msgBody.HTMLBody, ics_content);
                                 if (message_ != null)
                                 {
                                     foreach (NSFEmailAddress nsfemail in emlfrom)
@@ -1985,7 +1978,7 @@ namespace DorreRen
                             else if (FolderName.ToLower().Contains("meetings by category"))
                             {
                                 string bodyText_ = "";
-                                foreach (NItems item in appointmentInfoData)
+                                foreach (NItems item in documentItems)
                                 {
                                     if (!string.IsNullOrEmpty(item.Value))
                                     {
@@ -2046,8 +2039,6 @@ namespace DorreRen
                                 message_ = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage);
                                 message_.MessageClass = "IPM.Note";
                             }
-                            // folderpath is computed here but not read anywhere in this method.
-                            string folderpath = PathCombine(tempPath, "AttachmentPrivew");
                             if (attachmentList != null)
                             {
                                 if (attachmentList.Count > 0)

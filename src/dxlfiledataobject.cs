@@ -18,6 +18,6 @@ namespace DorreRen
         /// <summary>
         /// The decoded $FILE attachments.
         /// </summary>
-        public System.Collections.Generic.List<AttachmentFal> Attachments { get; set; }
+        public System.Collections.Generic.List<AttachmentFile> Attachments { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace DorreRen
     /// <summary>
     /// An attachment decoded from a DXL $FILE item.
     /// </summary>
-    public class AttachmentFal
+    public class AttachmentFile
     {
         /// <summary>
         /// The attachment's file name.
