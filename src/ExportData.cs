@@ -106,7 +106,7 @@ namespace DorreRen
         /// <summary>
         /// The MBOX writer, used both for the merged file and for per-folder files.
         /// </summary>
-        Aspose.Email.Storage.Mbox.MboxStorageWriter sw;
+        Aspose.Email.Storage.Mbox.MboxStorageWriter mboxWriter;
         /// <summary>
         /// The suffix counter for split PST names. It is never reset, so numbering carries on
         /// across sources and across runs in the same form.
@@ -176,8 +176,7 @@ namespace DorreRen
             pMode_CheckedChanged(null, null);
             // FindString("1") picks the first item starting with "1", which is "100-MB". The
             // assignment further down replaces it with index 3.
-            int indexreturn = textFileSize.FindString("1");
-            textFileSize.SelectedIndex = indexreturn;
+            textFileSize.SelectedIndex = textFileSize.FindString("1");
             foreach (TreeNode node in treeView.Nodes)
             {
                 BuildTreeNodeList(ListTreeNode, node);
@@ -925,16 +924,16 @@ namespace DorreRen
                         try
                         {
                             System.Collections.Generic.IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> _Folders = currFolder.EnumerateFolders();
-                            bool strFoundFolder = false;
+                            bool folderFound = false;
                             foreach (var ofolder in _Folders)
                             {
                                 if (ofolder.DisplayName == _strTxt)
                                 {
-                                    strFoundFolder = true;
+                                    folderFound = true;
                                     currFolder = ofolder;
                                 }
                             }
-                            if (strFoundFolder == false)
+                            if (folderFound == false)
                                 currFolder = currFolder.AddSubFolder(_strTxt);
                         }
                         catch { }
@@ -995,17 +994,17 @@ namespace DorreRen
                     try
                     {
                         System.Collections.Generic.IEnumerable<Aspose.Email.Storage.Pst.FolderInfo> _Folders = currFolder.EnumerateFolders();
-                        bool strFoundFolder = false;
+                        bool folderFound = false;
                         foreach (var ofolder in _Folders)
                         {
 
                             if (ofolder.DisplayName == _strTxt)
                             {
-                                strFoundFolder = true;
+                                folderFound = true;
                                 currFolder = ofolder;
                             }
                         }
-                        if (strFoundFolder == false)
+                        if (folderFound == false)
                         {
 
 
@@ -1068,7 +1067,7 @@ namespace DorreRen
             FolderBrowserDialog FD = new FolderBrowserDialog();
             if (FD.ShowDialog() == DialogResult.OK)
             {
-                destinationPath = FD.SelectedPath.ToString();
+                destinationPath = FD.SelectedPath;
                 textBox1.Text = destinationPath;
                 if (destinationPath != "")
                 {
@@ -1537,7 +1536,6 @@ namespace DorreRen
                     }
                 }
 
-                DateTime mimeDate = tempmime.MainEntity.Date;
 
                 msg.DeliveryTime = tempmime.MainEntity.Date; // Message received time
                 msg.ClientSubmitTime = tempmime.MainEntity.Date; // Message Sent time
@@ -1675,7 +1673,6 @@ namespace DorreRen
         /// </summary>
         public string getPSTPath(string SelectedFolder)
         {
-            string returnPath = "";
             if (pMode.Checked == true)
             {
                 storename = DestinationStoreName;
@@ -1856,8 +1853,7 @@ namespace DorreRen
         /// </summary>
         public string GetLastPathSegment(string path)
         {
-            string result = path.Split(new[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
-            return result;
+            return path.Split(new[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
         }
 
         /// <summary>
@@ -2091,7 +2087,7 @@ namespace DorreRen
                                                                 counter = _notesViewEntryCollection.Count;
                                                             }
                                                         }
-                                                        initFolder(oFolder.ToString());
+                                                        initFolder(oFolder);
                                                         tempLog = new savingLogProgress();
                                                         tempLog.mailbox_name = DestinationStoreName;
                                                         tempLog.folder_path = oFolder;
@@ -2249,8 +2245,8 @@ namespace DorreRen
                                 {
                                     // One PDF converter serves the whole run across all folders
                                     // and uses the same temp folder as the mail reader.
-                                    PDFCreator pfcr = new PDFCreator();
-                                    pfcr.tempPath = this.tempPath;
+                                    PDFCreator pdfCreator = new PDFCreator();
+                                    pdfCreator.tempPath = this.tempPath;
                                     foreach (clsFolderList fl in FolderList)
                                     {
                                         if (cancel_process == true)
@@ -2388,7 +2384,7 @@ namespace DorreRen
                                                                             emailId = emailId.Replace("|", "");
                                                                             emailId = emailId.Replace("?", "");
                                                                             emailId = emailId.Replace("*", "");
-                                                                            string pdfpath = System.IO.Path.Combine(lastfolder, emailId + "." + export_mode);
+                                                                            string itemPath = System.IO.Path.Combine(lastfolder, emailId + "." + export_mode);
 
 
                                                                             if (export_mode == "pdf")
@@ -2399,7 +2395,7 @@ namespace DorreRen
                                                                                     // failed conversion is swallowed and still counts as
                                                                                     // saved.
                                                                                     tempLog.saved_message_count = i;
-                                                                                    pfcr.CreatePDFFromHTMLFile(message, pdfpath);
+                                                                                    pdfCreator.CreatePDFFromHTMLFile(message, itemPath);
                                                                                 }
                                                                                 catch
                                                                                 {
@@ -2411,7 +2407,7 @@ namespace DorreRen
                                                                                 try
                                                                                 {
                                                                                     tempLog.saved_message_count = i;
-                                                                                    message.Save(pdfpath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
+                                                                                    message.Save(itemPath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
                                                                                 }
                                                                                 catch
                                                                                 {
@@ -2423,7 +2419,7 @@ namespace DorreRen
                                                                                 try
                                                                                 {
                                                                                     tempLog.saved_message_count = i;
-                                                                                    message.Save(pdfpath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                                                                    message.Save(itemPath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
                                                                                 }
                                                                                 catch
                                                                                 {
@@ -2443,7 +2439,7 @@ namespace DorreRen
                                                                                     if (!message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("calendar") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("task"))
                                                                                     {
                                                                                         tempLog.saved_message_count = i;
-                                                                                        message.Save(pdfpath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
+                                                                                        message.Save(itemPath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
                                                                                     }
                                                                                 }
                                                                                 catch
@@ -2458,7 +2454,7 @@ namespace DorreRen
                                                                                     if (!message.MessageClass.ToLower().Contains("contact") && !message.MessageClass.ToLower().Contains("calendar") && !message.MessageClass.ToLower().Contains("appointment") && !message.MessageClass.ToLower().Contains("task"))
                                                                                     {
                                                                                         tempLog.saved_message_count = i;
-                                                                                        message.Save(pdfpath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.MHtmlFormat));
+                                                                                        message.Save(itemPath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.MHtmlFormat));
                                                                                     }
                                                                                 }
                                                                                 catch
@@ -2471,7 +2467,7 @@ namespace DorreRen
                                                                                 try
                                                                                 {
                                                                                     tempLog.saved_message_count = i;
-                                                                                    message.Save(pdfpath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.OutlookMessageFormat));
+                                                                                    message.Save(itemPath, Aspose.Email.SaveOptions.CreateSaveOptions(MailMessageSaveType.OutlookMessageFormat));
                                                                                 }
                                                                                 catch
                                                                                 {
@@ -2488,7 +2484,7 @@ namespace DorreRen
                                                                                     try
                                                                                     {
                                                                                         MapiContact contact = (MapiContact)message.ToMapiMessageItem();
-                                                                                        contact.Save(pdfpath, ContactSaveFormat.VCard);
+                                                                                        contact.Save(itemPath, ContactSaveFormat.VCard);
                                                                                     }
                                                                                     catch { }
                                                                                 }
@@ -2505,7 +2501,7 @@ namespace DorreRen
                                                                                     try
                                                                                     {
                                                                                         MapiCalendar appointment = (MapiCalendar)message.ToMapiMessageItem();
-                                                                                        appointment.Save(pdfpath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
+                                                                                        appointment.Save(itemPath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
                                                                                     }
                                                                                     catch (Exception)
                                                                                     {
@@ -2685,15 +2681,15 @@ namespace DorreRen
                                 }
                                 else if (export_mode == "mbox")
                                 {
-                                    string jb = "";
+                                    string mboxPath = "";
                                     // With merging on, one mboxrd writer is opened before the
                                     // folder loop and takes every folder's messages, and it is
                                     // disposed only after the loop. With merging off, each folder
                                     // opens and disposes its own writer.
                                     if (checkBoxMerge.Checked == true)
                                     {
-                                        jb = PathCombine(destinationPath, DestinationStoreName + ".mbox");
-                                        sw = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(jb, true);
+                                        mboxPath = PathCombine(destinationPath, DestinationStoreName + ".mbox");
+                                        mboxWriter = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(mboxPath, true);
                                     }
 
                                     foreach (clsFolderList fl in FolderList)
@@ -2771,8 +2767,8 @@ namespace DorreRen
                                                             // ...\Projects\Alpha\Alpha.mbox. Spaces stay in the
                                                             // file name even though GetValidFileName removed
                                                             // them from the directory name.
-                                                            string LastFolder = GetLastPathSegment(oFolder);
-                                                            jb = PathCombine(lastfolder, LastFolder + ".mbox");
+                                                            string lastSegment = GetLastPathSegment(oFolder);
+                                                            mboxPath = PathCombine(lastfolder, lastSegment + ".mbox");
                                                         }
                                                         try
                                                         {
@@ -2782,7 +2778,7 @@ namespace DorreRen
                                                                 // The per-folder writer is opened only after the
                                                                 // directory exists, because creating the file needs
                                                                 // its parent folder.
-                                                                sw = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(jb, true);
+                                                                mboxWriter = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(mboxPath, true);
                                                             }
 
                                                             if (progressBar1.InvokeRequired)
@@ -2838,7 +2834,7 @@ namespace DorreRen
                                                                                 // Each MAPI item is converted to a MIME message with
                                                                                 // default conversion options before it is appended
                                                                                 // to the mbox.
-                                                                                sw.WriteMessage(message.ToMailMessage(new MailConversionOptions()));
+                                                                                mboxWriter.WriteMessage(message.ToMailMessage(new MailConversionOptions()));
                                                                                 if (label1.InvokeRequired)
                                                                                 {
                                                                                     //Call invoke from here
@@ -2885,7 +2881,7 @@ namespace DorreRen
                                                             // own.
                                                             if (checkBoxMerge.Checked == false)
                                                             {
-                                                                sw.Dispose();
+                                                                mboxWriter.Dispose();
                                                             }
                                                         }
                                                         catch { }
@@ -2904,14 +2900,14 @@ namespace DorreRen
                                     // been written.
                                     if (checkBoxMerge.Checked == true)
                                     {
-                                        sw.Dispose();
-                                        System.IO.FileInfo file = new System.IO.FileInfo(jb);
+                                        mboxWriter.Dispose();
+                                        System.IO.FileInfo file = new System.IO.FileInfo(mboxPath);
                                         file.Refresh();
                                     }
                                 }
                                 else if (export_mode == "dxl")
                                 {
-                                    string jb = "";                                   
+                                    string mboxPath = "";                                   
                                     foreach (clsFolderList fl in FolderList)
                                     {
                                         if (cancel_process == true)
@@ -3101,12 +3097,12 @@ namespace DorreRen
                                             }
                                         }
                                     }
-                                    // DXL writes no merged file, so jb stays empty and there is no
+                                    // DXL writes no merged file, so mboxPath stays empty and there is no
                                     // writer of its own to close.
-                                    if (checkBoxMerge.Checked == true && !string.IsNullOrEmpty(jb))
+                                    if (checkBoxMerge.Checked == true && !string.IsNullOrEmpty(mboxPath))
                                     {
-                                        sw.Dispose();
-                                        System.IO.FileInfo file = new System.IO.FileInfo(jb);
+                                        mboxWriter.Dispose();
+                                        System.IO.FileInfo file = new System.IO.FileInfo(mboxPath);
                                         file.Refresh();
                                     }
                                 }
